@@ -975,10 +975,11 @@ namespace MELTAVO
             String serialWin = String.Format("{0} {1}", "HMSUSB2", nDeviceNo);
 
             // If OpenExisting succeeds, another open already owns this name, in this process or
-            // another one, and the open is refused.
+            // another one, and the open is refused. That handle is closed at once so the owner's
+            // mutex, which CloseDevice releases, stays in the slot.
             try
             {
-                m_aryCamDevice[nDeviceNo].m_pDevMutex = Mutex.OpenExisting(serialWin);
+                Mutex.OpenExisting(serialWin).Close();
             }
             catch (WaitHandleCannotBeOpenedException)
             {
@@ -2419,9 +2420,11 @@ namespace MELTAVO
             }
 
             ulDataSize = pSformatFile.GetDataSize();
+            pFirmUp.Show();
 
             if (!SentRomData(nDeviceNo, strPath))
             {
+                pFirmUp.Close();
                 m_bFirmUpdate = false;
                 return (Int64)eErrorNumber.ERROR_CN_FALSE;
             }
@@ -2434,9 +2437,7 @@ namespace MELTAVO
 
                 do
                 {
-                    // A status of -1 ends polling with failure. lRetVal is then overwritten with
-                    // success after the loop, so only the earlier steps decide the result
-                    // returned.
+                    // A status of -1 ends polling with failure; 100 means the update is complete.
                     lStatus = m_aryCamDevice[nDeviceNo].GetFirmUpStatus(m_ulRetryCount, ulDataSize);
 
                     if (lStatus == -1)
@@ -2445,18 +2446,22 @@ namespace MELTAVO
                         break;
                     }
 
-                    lStatus = 10;
                     pFirmUp.SetParsent(lStatus);
                     Thread.Sleep(1000);
                 } while (lStatus < 100);
 
-                lRetVal = (Int64)CommonInfo.HMS_SUCCESS;
+                if (lStatus >= 100)
+                {
+                    lRetVal = (Int64)CommonInfo.HMS_SUCCESS;
+                }
                 Thread.Sleep(1000);
             }
             else
             {
                 lRetVal = (Int64)eErrorNumber.ERROR_CN_FALSE;
             }
+
+            pFirmUp.Close();
 
             // ファーム更新中フラグをオフ
             m_bFirmUpdate = false;

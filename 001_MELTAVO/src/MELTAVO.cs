@@ -81,3 +81,35 @@ namespace MELTAVO
 		COM_RESULT_TIMEOUT,
 	};
 }
+
+namespace MELTAVO
+{
+	/// <summary>
+	/// Library result codes; the same code space as E_HMSErrCode, so each member takes the value
+	/// of the E_HMSErrCode that means the same.
+	/// </summary>
+	internal enum eErrorNumber : int
+	{
+		ERROR_CN_FALSE = E_HMSErrCode.HMS_unsuccess,
+		ERROR_CN_DEVICE_ALREADY_INIT = E_HMSErrCode.HMS_initialized,
+		ERROR_CN_DEVICE_OPEN = E_HMSErrCode.HMS_existDevice,
+		ERROR_CN_DEVICE_CAPTURED = E_HMSErrCode.HMS_nowCapturing,
+		ERROR_CN_NO_DEVICENAME = E_HMSErrCode.HMS_invalidSerial,
+		ERROR_CN_DEVICE_ALREADY_OPEN = E_HMSErrCode.HMS_opened,
+		ERROR_CN_DEVICE_ALREADY_CLOSE = E_HMSErrCode.HMS_notAccess,
+		ERROR_CN_ADDRESS_ERROR = E_HMSErrCode.HMS_invalidAddress,
+		ERROR_CN_LENGTH_ERROR = E_HMSErrCode.HMS_invalidLength,
+		ERROR_CN_ADDRESS_LENGTH_ERROR = E_HMSErrCode.HMS_overArea,
+		ERROR_CN_FIRMUPDATE = E_HMSErrCode.HMS_invalidMode,
+		ERROR_CN_COMFAIL_COMMAND = E_HMSErrCode.HMS_checkRemove,
+		ERROR_CN_PARAM_ERROR = E_HMSErrCode.HMS_invalidValue,
+	};
+
+	/// <summary>
+	/// Common values shared by the library.
+	/// </summary>
+	internal static class CommonInfo
+	{
+		public const long HMS_SUCCESS = 0;
+	}
+}
