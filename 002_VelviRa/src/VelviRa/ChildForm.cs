@@ -192,7 +192,7 @@ namespace VelviRa
 			this.lblTotalScanCount = new System.Windows.Forms.Label();
 			this.label1 = new System.Windows.Forms.Label();
 			this.imageListLineStyle = new System.Windows.Forms.ImageList(this.components);
-			this.cGraph = new VelviRa.CGraph();
+			this.cGraph = new CGraph();
 			this.splitContainer1.Panel1.SuspendLayout();
 			this.splitContainer1.Panel2.SuspendLayout();
 			this.splitContainer1.SuspendLayout();
@@ -3626,7 +3626,7 @@ namespace VelviRa
 
             ret = m_pCommUSB.CheckDevice();
             // Any status other than STATUS_SUCCESS counts as no device.
-            if (ret != (long)HMSUSB2.ERRORCODE.STATUS_SUCCESS)
+            if (ret != (long)MELTAVO.E_HMSErrCode.HMS_success)
             {
                 return false;
             }

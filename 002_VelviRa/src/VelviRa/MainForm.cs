@@ -7,7 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Management;
 using System.IO;
-using HMSUSB2;
+using MELTAVO;
 using System.Diagnostics;
 using System.Resources;
 using VelviRa.Properties;
