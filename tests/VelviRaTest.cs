@@ -84,17 +84,17 @@ namespace Tests
         }
 
         /// <summary>
-        /// When the next modal dialog of type T opens, runs act on it (which sets its controls and
-        /// closes it). Returns a flag that tells whether it was seen.
+        /// When the next visible dialog of type T (that filter accepts) opens, runs act on it, which
+        /// sets its controls and closes it. The returned function tells whether it was seen.
         /// </summary>
-        protected static Func<bool> AnswerDialog<T>(Action<T> act) where T : Form
+        protected static Func<bool> AnswerDialog<T>(Action<T> act, Func<T, bool> filter = null) where T : Form
         {
             bool bSeen = false;
             Timer timer = new Timer();
             timer.Interval = 50;
             timer.Tick += delegate
             {
-                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (filter == null || filter(f)));
                 if (dlg != null)
                 {
                     timer.Stop();
@@ -104,6 +104,51 @@ namespace Tests
             };
             timer.Start();
             return () => bSeen;
+        }
+
+        /// <summary>
+        /// Closes the next message box and hands back its text.
+        /// </summary>
+        protected static Func<string> AnswerMessageBox()
+        {
+            string strText = null;
+            AnswerDialog<Form>(f => { strText = Field<string>(f, "msgbox_text"); f.Close(); },
+                               f => f.GetType().Name == "MessageBoxForm");
+            return () => strText;
+        }
+
+        /// <summary>
+        /// Answers the next open or save file dialog with strFile.
+        /// </summary>
+        protected static Func<bool> AnswerFileDialog(string strFile)
+        {
+            return AnswerDialog<Form>(f =>
+            {
+                FileDialog dlg = Field<FileDialog>(f, "owner");
+                FieldIn<ComboBox>(dlg, "fileNameComboBox").Text = strFile;
+                FieldIn<Button>(dlg, "openSaveButton").PerformClick();
+            }, f => f.GetType().Name == "DialogForm");
+        }
+
+        private static T FieldIn<T>(FileDialog dlg, string strName)
+        {
+            return (T)typeof(FileDialog).GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
+        }
+
+        protected static void ClickOK(Form dlg)
+        {
+            dlg.Controls.OfType<Button>().First(b => b.Name == "btnOK").PerformClick();
+        }
+
+        /// <summary>
+        /// Runs one measurement of type from its menu item and waits for its end.
+        /// </summary>
+        protected void Measure(ChildForm pChild, string strMenuHandler)
+        {
+            Click(m_pMainForm, strMenuHandler);
+            Assert.True(pChild.IsMeasure());
+            PumpUntil(() => !pChild.IsMeasure(), 20000);
+            Application.DoEvents();
         }
     }
 }

@@ -1383,11 +1383,12 @@ class CGraph : Panel
             // plot area rather than covering data.
             pOriginX = new Point((int)(m_rcGraph.Left - (m_nWidthFrame + (m_nWidthFrame % 2)) / 2 + 1),
                 (int)(m_rcGraph.Bottom + Math.Floor((double)m_nWidthFrame / 2)));
-            pEndX = new Point(m_rcGraph.Right / 2, pOriginX.Y);
+            pEndX = new Point(m_rcGraph.Right, pOriginX.Y);
 
             g.DrawLine(pen, pOriginX, pEndX);
             if (m_astrUnit[(int)AxisType.X] != String.Empty)
             {
+                pEndX.X = m_rcGraph.Right / 2;
                 pEndX.Y += Font.Height * 2;
                 g.DrawString(m_astrUnit[(int)AxisType.X], Font, brash, pEndX, sf);
             }

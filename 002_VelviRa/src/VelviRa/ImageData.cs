@@ -303,6 +303,7 @@ namespace VelviRa
                                 dAverage[j] += prevData[j];
                             }
                         }
+                        prevData = new UInt16[prevData.Length];
                         for(int j=0;j < prevData.Length; j++)
                         {
                             prevData[j] = (UInt16)(dAverage[j]/cnt);
@@ -330,6 +331,7 @@ namespace VelviRa
                                 dAverage[j] += prevData[j];
                             }
                         }
+                        prevData = new UInt16[prevData.Length];
                         for (int j = 0; j < prevData.Length; j++)
                         {
                             prevData[j] = (UInt16)(dAverage[j]/cnt);
@@ -357,6 +359,7 @@ namespace VelviRa
                                 dAverage[j] += prevData[j];
                             }
                         }
+                        prevData = new UInt16[prevData.Length];
                         for (int j = 0; j < prevData.Length; j++)
                         {
                             prevData[j] = (UInt16)(dAverage[j]/cnt);
@@ -384,6 +387,7 @@ namespace VelviRa
                                 dAverage[j] += prevData[j];
                             }
                         }
+                        prevData = new UInt16[prevData.Length];
                         for (int j = 0; j < prevData.Length; j++)
                         {
                             prevData[j] = (UInt16)(dAverage[j]/cnt);

@@ -175,7 +175,7 @@ namespace VelviRa
                             m_bMeasure = false;
                             // Invoke blocks until the window has handled the error, so the form
                             // must still be alive and its message loop running.
-                            m_pChildForm.Invoke(pInformError, new object[] { lRet });
+                            m_pChildForm.Invoke(pInformError, new object[] { (ushort)lRet });
                             return;
                         }
                         for (i = 0; i < m_usPixelSize; i++)
@@ -287,7 +287,7 @@ namespace VelviRa
                             if (lRet != 0)
                             {
                                 m_bMeasure = false;
-                                m_pChildForm.Invoke(pInformError, new object[] { lRet });
+                                m_pChildForm.Invoke(pInformError, new object[] { (ushort)lRet });
                                 return;
                             }
                             for (i = 0; i < m_usPixelSize; i++)

@@ -1,0 +1,57 @@
+using System.Windows.Forms;
+using VelviRa;
+using Xunit;
+
+namespace Tests
+{
+    public class VelviRaMeasureTests : VelviRaTest
+    {
+        [Fact]
+        public void MeasureDarkAndReferenceStoreTheirScans()
+        {
+            ChildForm pChild = StartMainForm();
+            DataManager pData = pChild.GetDataManager();
+            pData.GetParameterData().m_unScanCount = 3;
+
+            Measure(pChild, "MenuItemMeasureData_Click");
+            Assert.Equal(3, pData.GetImageData().GetDataCount(DataType.MEASURE));
+            Assert.Equal("3", Field<Label>(pChild, "lblScanCount").Text);
+            Assert.True(Field<ToolStripMenuItem>(m_pMainForm, "MenuItemTextDataSave").Enabled);
+            Assert.Equal("Stopped", Field<ToolStripStatusLabel>(m_pMainForm, "toolStripStatuslblState").Text);
+
+            Measure(pChild, "ToolbtnDark_Click");
+            Measure(pChild, "MenuItemReference_Click");
+            Assert.Equal(3, pData.GetImageData().GetDataCount(DataType.DARK));
+            Assert.Equal(3, pData.GetImageData().GetDataCount(DataType.REFERENCE));
+        }
+
+        [Fact]
+        public void MonitorRunsUntilStopped()
+        {
+            ChildForm pChild = StartMainForm();
+            DataManager pData = pChild.GetDataManager();
+            Click(m_pMainForm, "ToolbtnMonitor_Click");
+            PumpUntil(() => pData.GetImageData().GetDataCount(DataType.MONITOR) >= 2, 10000);
+            Assert.StartsWith("Measuring(Monitor)", Field<ToolStripStatusLabel>(m_pMainForm, "toolStripStatuslblState").Text);
+            Assert.True(Field<ToolStripMenuItem>(m_pMainForm, "MenuItemMeasureStop").Enabled);
+            Assert.False(Field<ToolStripMenuItem>(m_pMainForm, "MenuItemMeasureData").Enabled);
+
+            Click(m_pMainForm, "MenuItemMeasureStop_Click");
+            PumpUntil(() => !pChild.IsMeasure(), 10000);
+            Assert.True(Field<ToolStripMenuItem>(m_pMainForm, "MenuItemMeasureData").Enabled);
+        }
+
+        [Fact]
+        public void DeviceErrorWhileMeasuringIsShownAndEndsTheMeasurement()
+        {
+            ChildForm pChild = StartMainForm();
+            System.Func<string> message = AnswerMessageBox();
+            System.Environment.SetEnvironmentVariable("MELTAVO_STANDIN_DEVICES", "0");
+            Click(m_pMainForm, "MenuItemMonitor_Click");
+            PumpUntil(() => message() != null, 10000);
+            Assert.Equal("The spectrometer was not found.", message());
+            PumpUntil(() => !pChild.IsMeasure(), 5000);
+            Assert.True(Field<ToolStripMenuItem>(m_pMainForm, "MenuItemMonitor").Enabled);
+        }
+    }
+}
