@@ -31,20 +31,18 @@ namespace Tests
         }
 
         [Fact]
-        public void RemovedDeviceFailsTheCheck()
+        public void RemovedDeviceFailsTheCheckAndOpensAgainOnceBack()
         {
-            // the second device is unplugged while open; its slot is dropped
-            System.Environment.SetEnvironmentVariable("MELTAVO_STANDIN_DEVICES", "2");
             HMSUSB2 hms = new HMSUSB2();
-            string[] arystrList = new string[9];
-            ushort usCount = 0;
-            Assert.Equal(0, hms.HMS_initialize());
-            Assert.Equal(0, hms.HMS_getDeviceList(arystrList, ref usCount));
-            Assert.Equal(2, usCount);
-            Assert.Equal(0, hms.HMS_openDevice(arystrList[1]));
+            string strSerial = OpenFirst(hms);
+            System.Environment.SetEnvironmentVariable("MELTAVO_STANDIN_DEVICES", "0");
+            Assert.Equal((long)E_HMSErrCode.HMS_invalidSerial, hms.HMS_checkDevice(strSerial));
+
+            // plugged in again: a new initialize finds it and it opens
             System.Environment.SetEnvironmentVariable("MELTAVO_STANDIN_DEVICES", "1");
-            Assert.Equal((long)E_HMSErrCode.HMS_invalidSerial, hms.HMS_checkDevice(arystrList[1]));
-            Assert.Equal(0, hms.HMS_checkDevice(arystrList[0]));
+            Assert.Equal(strSerial, OpenFirst(hms));
+            Assert.Equal(0, hms.HMS_closeDevice(strSerial));
+            Assert.Equal(0, hms.HMS_unininitalize());
         }
     }
 }

@@ -49,7 +49,8 @@ namespace Tests
             System.Environment.SetEnvironmentVariable("MELTAVO_STANDIN_DEVICES", "0");
             Click(m_pMainForm, "MenuItemMonitor_Click");
             PumpUntil(() => message() != null, 10000);
-            Assert.Equal("The spectrometer was not found.", message());
+            // the removal is seen by the device check or by the serial lookup, whichever runs first
+            Assert.Contains(message(), new[] { "The spectrometer was disconnected.", "The spectrometer was not found." });
             PumpUntil(() => !pChild.IsMeasure(), 5000);
             Assert.True(Field<ToolStripMenuItem>(m_pMainForm, "MenuItemMonitor").Enabled);
         }

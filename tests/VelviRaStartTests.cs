@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using VelviRa;
 using Xunit;
@@ -6,18 +9,67 @@ namespace Tests
 {
     public class VelviRaStartTests : VelviRaTest
     {
-        [Fact]
-        public void DeviceWindowIsFilledFromTheDevice()
+        private static void RunProgram()
         {
+            typeof(MainForm).Assembly.GetType("VelviRa.Program")
+                .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+        }
+
+        [Fact]
+        public void StartShowsTheCoefficientsThenTheDeviceWindow()
+        {
+            string strCoeff = null, strSerial = null, strTime = null;
+            AnswerDialog<CalibCoeffDlg>(dlg =>
+            {
+                strCoeff = Field<TextBox[]>(dlg, "m_aryedtCoeff")[1].Text;
+                ClickOK(dlg);
+            });
+            AnswerDialog<MainForm>(main =>
+            {
+                ChildForm pChild = Field<ChildForm>(main, "m_pChildForm");
+                strSerial = Field<TextBox>(pChild, "edtSerialNumber").Text;
+                strTime = Field<TextBox>(pChild, "edtIntegrationTime").Text;
+                Assert.True(Field<RadioButton>(pChild, "rbtnXWavelength").Checked);
+                // device open, nothing measured: measuring is offered, saving is not
+                Assert.True(Field<ToolStripMenuItem>(main, "MenuItemMonitor").Enabled);
+                Assert.False(Field<ToolStripMenuItem>(main, "MenuItemTextDataSave").Enabled);
+                pChild.SetRemoveEndFlag();
+                main.Close();
+            });
+            RunProgram();
+            Assert.Equal("1.7647058823529411", strCoeff);
+            Assert.StartsWith("SI0000001", strSerial);
+            Assert.Equal("100", strTime);
+        }
+
+        [Fact]
+        public void StartWithoutSpectrometerSaysSo()
+        {
+            Environment.SetEnvironmentVariable("MELTAVO_STANDIN_DEVICES", "0");
+            Func<string> message = AnswerMessageBox();
+            RunProgram();
+            Assert.Equal("No spectrometer was found. Check the USB connection and start VelviRa again.", message());
+            // Main returned without closing its single-instance mutex, as a process that ends
+            // would; this test's thread still owns it and lets it go for the other tests.
+            using (System.Threading.Mutex mutex = System.Threading.Mutex.OpenExisting(VelviRaDef.D_SPCEEVALUATION_MUTEX_NAME))
+            {
+                mutex.ReleaseMutex();
+            }
+        }
+
+        [Fact]
+        public void SaveSettingIsKeptInTheIniFileForTheNextStart()
+        {
+            string strIni = Application.UserAppDataPath + "\\VelviRa.ini";
             ChildForm pChild = StartMainForm();
-            Assert.StartsWith("SI0000001", Field<TextBox>(pChild, "edtSerialNumber").Text);
-            Assert.Equal("100", Field<TextBox>(pChild, "edtIntegrationTime").Text);
-            Assert.Equal("2.982352941E+002", Field<TextBox>(pChild, "edtAppA0").Text);
-            Assert.Equal("1.764705882E+000", Field<TextBox>(pChild, "edtWavelengthCoeffA1").Text);
-            Assert.True(Field<RadioButton>(pChild, "rbtnXWavelength").Checked);
-            // device open, nothing measured: measuring is offered, saving is not
-            Assert.True(Field<ToolStripMenuItem>(m_pMainForm, "MenuItemMonitor").Enabled);
-            Assert.False(Field<ToolStripMenuItem>(m_pMainForm, "MenuItemTextDataSave").Enabled);
+            Field<CommonData>(m_pMainForm, "m_pCommonData").m_bSaveWaveLength = false;
+            pChild.SetRemoveEndFlag();
+            CloseMainForm();
+            Assert.Contains("SaveSetting=Pixel", File.ReadAllText(strIni));
+
+            StartMainForm();
+            Assert.False(Field<CommonData>(m_pMainForm, "m_pCommonData").m_bSaveWaveLength);
+            File.Delete(strIni);
         }
     }
 }

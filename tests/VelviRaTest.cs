@@ -46,10 +46,24 @@ namespace Tests
                     PumpUntil(() => !pChild.IsMeasure(), 10000);
                     pChild.SetRemoveEndFlag();
                 }
-                m_pMainForm.Close();
+                CloseMainForm();
                 m_pMainForm.Dispose();
             }
             base.Dispose();
+        }
+
+        /// <summary>
+        /// Closes the main window and handles what that posts, which would otherwise end the
+        /// next modal dialog at once.
+        /// </summary>
+        protected void CloseMainForm()
+        {
+            m_pMainForm.Close();
+            for (int i = 0; i < 20; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(5);
+            }
         }
 
         protected static T Field<T>(object obj, string strName)

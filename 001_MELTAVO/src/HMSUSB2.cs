@@ -890,11 +890,17 @@ namespace MELTAVO
                     if (m_aryCamDevice[i] != null)
                     {
                         // A failed check closes the handle and empties the slot, so any later
-                        // lookup by that serial returns ERROR_CN_NO_DEVICENAME.
+                        // lookup by that serial returns ERROR_CN_NO_DEVICENAME. The open mutex is
+                        // closed too, so the device can be opened again once it is back.
                         if (m_aryCamDevice[i].CheckDevice() == false)
                         {
                             // オブジェクト開放
                             m_aryCamDevice[i].winusb.WinUSB_close();
+                            if (m_aryCamDevice[i].m_bOpen)
+                            {
+                                m_aryCamDevice[i].m_pDevMutex.ReleaseMutex();
+                                m_aryCamDevice[i].m_pDevMutex.Close();
+                            }
                             m_aryCamDevice[i] = null;
 
                             // カメラ接続数　減らす
