@@ -46,9 +46,10 @@ namespace Tests
                     PumpUntil(() => !pChild.IsMeasure(), 10000);
                     pChild.SetRemoveEndFlag();
                 }
-                CloseMainForm();
+                m_pMainForm.Close();
                 m_pMainForm.Dispose();
             }
+            Pump();
             base.Dispose();
         }
 
@@ -59,6 +60,11 @@ namespace Tests
         protected void CloseMainForm()
         {
             m_pMainForm.Close();
+            Pump();
+        }
+
+        private static void Pump()
+        {
             for (int i = 0; i < 20; i++)
             {
                 Application.DoEvents();

@@ -341,7 +341,9 @@ namespace VelviRa
 			// CloseDevice and the removal check in CheckConnectDevice both rely on this.
 			m_bChildFormClose = true;
 			//親フォームを閉じる
-			this.Close(); 
+			// The close is posted, so the MDI client finishes removing the child first (Mono's
+			// MdiClient still uses the parent after raising this event).
+			this.BeginInvoke(new MethodInvoker(this.Close));
 		}
 			
 		/****************************************************************
