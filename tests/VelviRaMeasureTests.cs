@@ -30,14 +30,27 @@ namespace Tests
         {
             ChildForm pChild = StartMainForm();
             DataManager pData = pChild.GetDataManager();
+            string strStatus = null;
+            bool bStopEnabled = false, bMeasureEnabled = true;
+            // Stop is chosen from a UI timer while frames keep arriving
+            Timer timer = new Timer();
+            timer.Interval = 300;
+            timer.Tick += delegate
+            {
+                timer.Stop();
+                strStatus = Field<ToolStripStatusLabel>(m_pMainForm, "toolStripStatuslblState").Text;
+                bStopEnabled = Field<ToolStripMenuItem>(m_pMainForm, "MenuItemMeasureStop").Enabled;
+                bMeasureEnabled = Field<ToolStripMenuItem>(m_pMainForm, "MenuItemMeasureData").Enabled;
+                Click(m_pMainForm, "MenuItemMeasureStop_Click");
+            };
+            timer.Start();
             Click(m_pMainForm, "ToolbtnMonitor_Click");
-            PumpUntil(() => pData.GetImageData().GetDataCount(DataType.MONITOR) >= 2, 10000);
-            Assert.StartsWith("Measuring(Monitor)", Field<ToolStripStatusLabel>(m_pMainForm, "toolStripStatuslblState").Text);
-            Assert.True(Field<ToolStripMenuItem>(m_pMainForm, "MenuItemMeasureStop").Enabled);
-            Assert.False(Field<ToolStripMenuItem>(m_pMainForm, "MenuItemMeasureData").Enabled);
+            WaitMeasureEnd(pChild);
 
-            Click(m_pMainForm, "MenuItemMeasureStop_Click");
-            PumpUntil(() => !pChild.IsMeasure(), 10000);
+            Assert.True(pData.GetImageData().GetDataCount(DataType.MONITOR) >= 2);
+            Assert.StartsWith("Measuring(Monitor)", strStatus);
+            Assert.True(bStopEnabled);
+            Assert.False(bMeasureEnabled);
             Assert.True(Field<ToolStripMenuItem>(m_pMainForm, "MenuItemMeasureData").Enabled);
         }
 
@@ -51,8 +64,7 @@ namespace Tests
             PumpUntil(() => message() != null, 10000);
             // the removal is seen by the device check or by the serial lookup, whichever runs first
             Assert.Contains(message(), new[] { "The spectrometer was disconnected.", "The spectrometer was not found." });
-            PumpUntil(() => !pChild.IsMeasure(), 5000);
-            Assert.True(Field<ToolStripMenuItem>(m_pMainForm, "MenuItemMonitor").Enabled);
+            WaitMeasureEnd(pChild);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Tests
                 if (pChild != null && !pChild.IsDisposed)
                 {
                     pChild.StopMeasure();
-                    PumpUntil(() => !pChild.IsMeasure(), 10000);
+                    WaitMeasureEnd(pChild);
                     pChild.SetRemoveEndFlag();
                 }
                 m_pMainForm.Close();
@@ -167,8 +167,16 @@ namespace Tests
         {
             Click(m_pMainForm, strMenuHandler);
             Assert.True(pChild.IsMeasure());
-            PumpUntil(() => !pChild.IsMeasure(), 20000);
-            Application.DoEvents();
+            WaitMeasureEnd(pChild);
+        }
+
+        /// <summary>
+        /// Waits until the measurement has ended and its end notice (menus, then the
+        /// self-closing message) has been handled.
+        /// </summary>
+        protected void WaitMeasureEnd(ChildForm pChild)
+        {
+            PumpUntil(() => !pChild.IsMeasure() && Field<ToolStripMenuItem>(m_pMainForm, "MenuItemMonitor").Enabled, 20000);
         }
     }
 }

@@ -65,7 +65,7 @@ namespace Tests
             Assert.Equal("A measurement is in progress. Stop the measurement before closing the window.", message());
             Assert.True(pChild.Visible);
             Click(m_pMainForm, "MenuItemMeasureStop_Click");
-            PumpUntil(() => !pChild.IsMeasure(), 10000);
+            WaitMeasureEnd(pChild);
 
             pChild.GetDataManager().GetAppCalibCoeff()[0] = 301.25;
             string strFile = m_strStateFile + ".ini";
@@ -92,8 +92,7 @@ namespace Tests
             ChildForm pChild = StartMainForm();
             Click(m_pMainForm, "MenuItemMonitor_Click");
             Call(m_pMainForm, "SystemEvents_PowerModeChanged", null, new PowerModeChangedEventArgs(PowerModes.Suspend));
-            // the end of the measurement re-enables the menus, then shows its self-closing message
-            PumpUntil(() => Field<ToolStripMenuItem>(m_pMainForm, "MenuItemMonitor").Enabled, 10000);
+            WaitMeasureEnd(pChild);
 
             Environment.SetEnvironmentVariable("MELTAVO_STANDIN_DEVICES", "0");
             Func<string> message = AnswerMessageBox();
