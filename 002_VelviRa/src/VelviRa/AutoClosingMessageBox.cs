@@ -15,13 +15,7 @@ namespace VelviRa
 
         private AutoClosingMessageBox(string strText, string strCaption, int nTimeout)
         {
-            this.Text = strCaption;
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.ClientSize = new Size(300, 90);
+            DialogLayout.SetFrame(this, strCaption, 300, 1);
 
             lblMessage = new Label();
             lblMessage.Text = strText;
