@@ -38,6 +38,7 @@ namespace Tests
             Assert.True(pGraph.m_bLogScale);
             Click(m_pMainForm, "ToolbtnDefaultGraph_Click");
             Assert.False(pGraph.m_bAutoScale || pGraph.m_bLogScale);
+            Assert.False(Field<ToolStripMenuItem>(m_pMainForm, "MenuItemAutoZoom").Checked || Field<ToolStripMenuItem>(m_pMainForm, "MenuItemLog").Checked);
             Assert.Equal(65535.0, Scale(cGraph, true)[1]);
 
             SplitContainer split = Field<SplitContainer>(pChild, "splitContainer1");

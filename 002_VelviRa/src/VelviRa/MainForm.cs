@@ -1649,9 +1649,11 @@ namespace VelviRa
             {
                 return;
             }
-            // Only the toolbar check marks are cleared here before the default scale is restored.
+            // The toolbar and menu check marks are cleared before the default scale is restored.
             ToolbtnAutoZoom.Checked = false;
             ToolbtnLog.Checked = false;
+            MenuItemAutoZoom.Checked = false;
+            MenuItemLog.Checked = false;
 
             m_pChildForm.DefaultGraphScale();
         }
