@@ -32,7 +32,7 @@ namespace VelviRa
             label.Location = new Point(12, 15 + D_ROW_HEIGHT * nRow);
             label.Size = new Size(nLabelWidth, 20);
             control.Location = new Point(16 + nLabelWidth, 12 + D_ROW_HEIGHT * nRow);
-            if (control.Width > parent.ClientSize.Width - control.Left - 12 || control is TextBox || control is ComboBox)
+            if (control is TextBox || control is ComboBox || control is Label)
             {
                 control.Width = parent.ClientSize.Width - control.Left - 12;
             }

@@ -11,7 +11,6 @@ namespace VelviRa
     public class ParameterDlg : Form
     {
         private CommUSB m_pCommUSB;
-        private int m_nIndex;
         private ParameterData m_pParameterData = new ParameterData();
 
         private CNumericEdit edtScanCount;
@@ -21,8 +20,8 @@ namespace VelviRa
 
         public ParameterDlg(ref CommUSB pCommUSB, int nIndex)
         {
+            // One device per window: the index is always that of the device CommUSB holds.
             m_pCommUSB = pCommUSB;
-            m_nIndex = nIndex;
 
             DialogLayout.SetFrame(this, "Parameters", 320, 4);
             edtScanCount = new CNumericEdit();
