@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using VelviRa;
@@ -18,10 +19,19 @@ namespace Tests
         [Fact]
         public void StartShowsTheCoefficientsThenTheDeviceWindow()
         {
-            string strCoeff = null, strSerial = null, strTime = null;
+            string strCoeff = null, strSerial = null, strTime = null, strRefused = null;
+            bool bOpenAfterRefusal = false;
             AnswerDialog<CalibCoeffDlg>(dlg =>
             {
-                strCoeff = Field<TextBox[]>(dlg, "m_aryedtCoeff")[1].Text;
+                TextBox[] aryedtCoeff = Field<TextBox[]>(dlg, "m_aryedtCoeff");
+                strCoeff = aryedtCoeff[1].Text;
+                string strB2 = aryedtCoeff[2].Text;
+                aryedtCoeff[2].Text = "abc";
+                Func<string> message = AnswerMessageBox();
+                ClickOK(dlg);
+                strRefused = message();
+                bOpenAfterRefusal = Application.OpenForms.OfType<CalibCoeffDlg>().Contains(dlg);
+                aryedtCoeff[2].Text = strB2;
                 ClickOK(dlg);
             });
             AnswerDialog<MainForm>(main =>
@@ -37,6 +47,8 @@ namespace Tests
                 main.Close();
             });
             RunProgram();
+            Assert.Equal("Enter a number for each coefficient.", strRefused);
+            Assert.True(bOpenAfterRefusal);
             Assert.Equal("1.7647058823529411", strCoeff);
             Assert.StartsWith("SI0000001", strSerial);
             Assert.Equal("100", strTime);

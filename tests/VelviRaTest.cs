@@ -155,9 +155,16 @@ namespace Tests
             return (T)typeof(FileDialog).GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
         }
 
+        /// <summary>
+        /// Presses OK as the mouse does: the press captures the mouse and the release clicks.
+        /// </summary>
         protected static void ClickOK(Form dlg)
         {
-            dlg.Controls.OfType<Button>().First(b => b.Name == "btnOK").PerformClick();
+            Button btnOK = dlg.Controls.OfType<Button>().First(b => b.Name == "btnOK");
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, btnOK.Width / 2, btnOK.Height / 2, 0);
+            Call(btnOK, "OnMouseDown", e);
+            btnOK.Capture = true;
+            Call(btnOK, "OnMouseUp", e);
         }
 
         /// <summary>

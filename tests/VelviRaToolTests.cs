@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using VelviRa;
 using Xunit;
@@ -16,6 +17,7 @@ namespace Tests
             Measure(pChild, "MenuItemMeasureData_Click");
 
             string strRefusedScan = null, strRefusedEmpty = null;
+            bool bOpenAfterRefusal = false;
             Func<bool> seen = AnswerDialog<ParameterDlg>(dlg =>
             {
                 Field<CNumericEdit>(dlg, "edtScanCount").Text = "0";
@@ -27,7 +29,7 @@ namespace Tests
                 message = AnswerMessageBox();
                 ClickOK(dlg);
                 strRefusedEmpty = message();
-                Assert.True(dlg.Visible);
+                bOpenAfterRefusal = Application.OpenForms.OfType<ParameterDlg>().Contains(dlg);
                 Field<CNumericEdit>(dlg, "edtAverageCount").Text = "2";
                 Field<CNumericEdit>(dlg, "edtIntegrationTime").Text = "200";
                 Field<ComboBox>(dlg, "cmbGain").SelectedIndex = 1;
@@ -37,6 +39,7 @@ namespace Tests
             Assert.True(seen());
             Assert.Equal("Scan count must be between 1 and 5000.", strRefusedScan);
             Assert.Equal("Integration time must be between 5 and 10000.", strRefusedEmpty);
+            Assert.True(bOpenAfterRefusal);
 
             ParameterData pParam = pData.GetParameterData();
             Assert.Equal(5u, pParam.m_unScanCount);

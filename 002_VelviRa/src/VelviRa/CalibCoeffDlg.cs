@@ -81,11 +81,11 @@ namespace VelviRa
                 {
                     MessageBox.Show("Enter a number for each coefficient.", VelviRaDef.D_APP_NAME);
                     m_aryedtCoeff[i].Focus();
-                    this.DialogResult = DialogResult.None;
                     return;
                 }
             }
             m_arydblCoeff = arydblCoeff;
+            this.DialogResult = DialogResult.OK;
         }
     }
 }

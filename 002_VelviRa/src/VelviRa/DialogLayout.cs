@@ -41,8 +41,8 @@ namespace VelviRa
         }
 
         /// <summary>
-        /// Adds OK and Cancel at the bottom right; OK closes the dialog only when the OK handler
-        /// leaves DialogResult at OK.
+        /// Adds OK and Cancel at the bottom right. An OK button with a handler carries no
+        /// DialogResult: the dialog closes only when the handler sets DialogResult to OK.
         /// </summary>
         public static Button AddButtons(Form form, System.EventHandler okHandler)
         {
@@ -50,10 +50,13 @@ namespace VelviRa
             btnOK.Name = "btnOK";
             btnOK.Text = "OK";
             btnOK.Location = new Point(form.ClientSize.Width - 172, form.ClientSize.Height - 36);
-            btnOK.DialogResult = DialogResult.OK;
             if (okHandler != null)
             {
                 btnOK.Click += okHandler;
+            }
+            else
+            {
+                btnOK.DialogResult = DialogResult.OK;
             }
             Button btnCancel = new Button();
             btnCancel.Name = "btnCancel";

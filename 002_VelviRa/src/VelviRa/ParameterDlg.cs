@@ -75,7 +75,6 @@ namespace VelviRa
         private void btnOK_Click(object sender, EventArgs e)
         {
             uint unScanCount, unAverageCount, unIntegrationTime;
-            this.DialogResult = DialogResult.None;
             if (!CheckValue(edtScanCount, VelviRaDef.D_MIN_SCAN_COUNT, VelviRaDef.D_MAX_SCAN_COUNT, "Scan count", out unScanCount) ||
                 !CheckValue(edtAverageCount, VelviRaDef.D_MIN_AVERAGE_COUNT, VelviRaDef.D_MAX_AVERAGE_COUNT, "Average count", out unAverageCount) ||
                 !CheckValue(edtIntegrationTime, VelviRaDef.D_MIN_INTEG_TIME, VelviRaDef.D_MAX_INTEG_TIME, "Integration time", out unIntegrationTime))
