@@ -58,5 +58,35 @@ namespace Tests
                 File.Delete(strDark);
             }
         }
+
+        [Fact]
+        public void SaveAfterADarkRunAloneWritesNoEmptyMeasureFile()
+        {
+            ChildForm pChild = StartMainForm();
+            DataManager pData = pChild.GetDataManager();
+            pData.GetParameterData().m_unScanCount = 2;
+            Measure(pChild, "MenuItemDark_Click");
+
+            string strFile = m_strStateFile + "_dark_only.csv";
+            string strDark = strFile.Replace(".csv", "_Dark.csv");
+            try
+            {
+                AnswerFileDialog(strFile);
+                Click(m_pMainForm, "MenuItemTextDataSave_Click");
+                string[] arystrLines = File.ReadAllLines(strDark);
+                Assert.Equal(14 + 256, arystrLines.Length);
+                Assert.Equal("DataNum=2", arystrLines[12]);
+                Assert.Equal("Wavelength,Average,1,2", arystrLines[13]);
+                System.Collections.ArrayList objList = new System.Collections.ArrayList();
+                pData.GetImageData().GetAllData(ref objList, DataType.DARK);
+                Assert.EndsWith("," + ((ushort[])objList[0])[128] + "," + ((ushort[])objList[1])[128], arystrLines[14 + 128]);
+                Assert.False(File.Exists(strFile));
+            }
+            finally
+            {
+                File.Delete(strFile);
+                File.Delete(strDark);
+            }
+        }
     }
 }

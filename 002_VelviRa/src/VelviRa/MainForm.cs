@@ -699,8 +699,8 @@ namespace VelviRa
             //# ADD 2005.08.29　全部のデータの有無をチェック
             pImgData = pDataManager.GetImageData();
 
-            // Dark and reference files are written only when at least one scan of that type
-            // exists. The measure file is always written.
+            // The measure, dark and reference files are each written only when at least one
+            // scan of that type exists.
             if (pImgData.GetDataCount(DataType.DARK) > 0)
             {
                 bDispDarkData = true;
@@ -737,7 +737,10 @@ namespace VelviRa
             strFileName = pSaveFileDialog.FileName;
             //Measure
 
-            SaveMeasureData(strFileName, pDataManager, DataType.MEASURE, bWaveLength);
+            if (pImgData.GetDataCount(DataType.MEASURE) > 0)
+            {
+                SaveMeasureData(strFileName, pDataManager, DataType.MEASURE, bWaveLength);
+            }
 
             //Dark
 
@@ -984,8 +987,8 @@ namespace VelviRa
                     // The average is written with one decimal. Example: scans of 100, 103 and 107
                     // sum to 310, giving 103.33, written as "103.3". This is the column
                     // ReadFileData reads back. nGraphCount must be at least one: SaveTextData
-                    // writes DARK and REFERENCE only when they hold scans, and saving is enabled
-                    // only in menu state 4.
+                    // writes each type only when it holds scans, and saving is enabled only in
+                    // menu state 4.
                     strAvg = dblBuf.ToString("F1");
                     //# ADD 2005.08.15
                     strTemp = strTemp + strAvg + "," + str1;
