@@ -101,5 +101,22 @@ namespace Tests
             Assert.True(pChild.IsDisposed);
             PumpUntil(() => m_pMainForm.IsDisposed, 5000);
         }
+
+        [Fact]
+        public void ResumeReconnectsTheSpectrometerThatDroppedOff()
+        {
+            ChildForm pChild = StartMainForm();
+            pChild.GetDataManager().GetParameterData().m_unScanCount = 2;
+            // the device drops off the bus while the computer sleeps and is back on resume
+            Environment.SetEnvironmentVariable("MELTAVO_STANDIN_DEVICES", "0");
+            Assert.False(pChild.CheckDevice());
+            Environment.SetEnvironmentVariable("MELTAVO_STANDIN_DEVICES", "1");
+            Func<string> message = AnswerMessageBox();
+            Call(m_pMainForm, "SystemEvents_PowerModeChanged", null, new PowerModeChangedEventArgs(PowerModes.Resume));
+            Assert.Equal("The computer resumed from standby. The spectrometer has been reset.", message());
+            Assert.True(pChild.CheckDevice());
+            Measure(pChild, "MenuItemMeasureData_Click");
+            Assert.Equal(2, pChild.GetDataManager().GetImageData().GetDataCount(DataType.MEASURE));
+        }
     }
 }

@@ -3633,7 +3633,20 @@ namespace VelviRa
             return true;
         }
 
-        public void ResetDevice() { }
+        /// <summary>
+        /// USBデバイス再接続: closes the device and the library, then initializes, lists and opens
+        /// it again as the start does. A device that lost power starts at its default gain, so
+        /// the window's gain is sent again; the integration time goes with every capture.
+        /// </summary>
+        public void ResetDevice()
+        {
+            m_pCommUSB.CloseDevice();
+            m_pCommUSB.Uninitialize();
+            if (m_pCommUSB.Initialize() && m_pCommUSB.GetDeviceList() && m_pCommUSB.OpenDevice())
+            {
+                m_pCommUSB.SetGain(m_pDataManager.GetParameterData().m_ulGain);
+            }
+        }
 
     }
 }
