@@ -197,15 +197,26 @@ namespace Tests
                 "S1130000285F245F2212226A000424290008237C2A\n" +
                 "S11300100002000800082629001853812341001813\n" +
                 "S9030000FC\n");
+            string strBad = m_strStateFile + ".bad.img";
+            // the record's address lies past the 512 KiB image
+            File.WriteAllText(strBad, "S1130000285F245F2212226A000424290008237C2A\nS30900080000010203EF\n");
             try
             {
                 Assert.Equal((long)E_HMSErrCode.HMS_invalidMode, m_hms.HMS_downloadFirmware(m_strSerial, strImage, 1, "cynenor"));
                 Assert.Equal((long)E_HMSErrCode.HMS_invalidMode, m_hms.HMS_downloadFirmware(m_strSerial, strImage + ".none", 0, "cynenor"));
-                Assert.Equal(0, m_hms.HMS_downloadFirmware(m_strSerial, strImage, 0, "cynenor"));
+                Assert.Equal((long)E_HMSErrCode.HMS_invalidMode, m_hms.HMS_downloadFirmware(m_strSerial, strBad, 0, "cynenor"));
+                // another reader holds the image open for reading
+                using (new FileStream(strImage, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    Assert.Equal(0, m_hms.HMS_downloadFirmware(m_strSerial, strImage, 0, "cynenor"));
+                }
+                // the download has let go of the file
+                File.Open(strImage, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
             }
             finally
             {
                 File.Delete(strImage);
+                File.Delete(strBad);
             }
         }
     }

@@ -455,7 +455,7 @@ namespace MELTAVO
                 }
                 else
                 {
-                    lRet = 1;
+                    lRet = -1;
                 }
 
                 if (lRet != 0)

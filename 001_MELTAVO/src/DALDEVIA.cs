@@ -101,7 +101,7 @@ namespace MELTAVO
 					return false;
 				}
 				StreamReader	sr =
-					new StreamReader( new FileStream( pFileName, FileMode.Open ) );
+					new StreamReader( new FileStream( pFileName, FileMode.Open, FileAccess.Read ) );
 				uint i;
 				if( m_pRomBuffer == null ){
 					return false;
@@ -117,10 +117,13 @@ namespace MELTAVO
 				
 				string	pBuffer = sr.ReadLine();
 				// Reading stops at the first empty line, so any records after a blank line are not
-				// loaded.
+				// loaded. A record that cannot be read fails the whole file.
 				while( pBuffer != null && pBuffer != string.Empty )
 				{
-					ReadSfileLine( pBuffer );
+					if( ! ReadSfileLine( pBuffer ) ){
+						sr.Close();
+						return false;
+					}
 					pBuffer = sr.ReadLine();
 				}
 				sr.Close();

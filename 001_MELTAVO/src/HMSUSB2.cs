@@ -735,8 +735,9 @@ namespace MELTAVO
                         try
                         {
                             // OpenExisting succeeds only when the named mutex exists. The handle
-                            // is kept in the slot rather than released.
-                            m_aryCamDevice[i].m_pDevMutex = Mutex.OpenExisting(serialWin);
+                            // is closed at once, so it does not keep the owner's mutex alive
+                            // after the owner has closed the device.
+                            Mutex.OpenExisting(serialWin).Close();
                         }
                         catch (WaitHandleCannotBeOpenedException)
                         {
@@ -859,8 +860,12 @@ namespace MELTAVO
                     if (m_aryCamDevice[i] != null)
                     {
                         // The WinUSB handle is closed before the slot is dropped. The slot is the
-                        // only reference this class keeps to it.
-                        m_aryCamDevice[i].winusb.WinUSB_close();
+                        // only reference this class keeps to it. A slot of a device held
+                        // elsewhere has no handle.
+                        if (m_aryCamDevice[i].winusb != null)
+                        {
+                            m_aryCamDevice[i].winusb.WinUSB_close();
+                        }
                         m_aryCamDevice[i] = null;
                     }
                 }
@@ -887,7 +892,8 @@ namespace MELTAVO
                 // CamDevice確保
                 for (i = 0; i < 8; ++i)
                 {
-                    if (m_aryCamDevice[i] != null)
+                    // A slot of a device held elsewhere has no WinUSB handle and is not checked.
+                    if (m_aryCamDevice[i] != null && m_aryCamDevice[i].winusb != null)
                     {
                         // A failed check closes the handle and empties the slot, so any later
                         // lookup by that serial returns ERROR_CN_NO_DEVICENAME. The open mutex is
@@ -960,7 +966,7 @@ namespace MELTAVO
         private Int64 OpenDevice(string strSerial)
         {
             // Opening takes a named, process-wide mutex per slot index. It is held until
-            // CloseDevice releases it.
+            // CloseDevice releases it; an open refused after taking it gives it back.
             int nDeviceNo;
             bool bOpenMutexFlag;
             Int64 lRetVal;
@@ -1013,6 +1019,9 @@ namespace MELTAVO
             if (m_bFirmUpdate)
             {
                 // Deviceがファーム更新中ならError
+                // The mutex taken above is given back, so the device can be opened later.
+                m_aryCamDevice[nDeviceNo].m_pDevMutex.ReleaseMutex();
+                m_aryCamDevice[nDeviceNo].m_pDevMutex.Close();
                 return (Int64)eErrorNumber.ERROR_CN_FALSE;
             }
 
@@ -1030,6 +1039,8 @@ namespace MELTAVO
             }
             else
             {
+                m_aryCamDevice[nDeviceNo].m_pDevMutex.ReleaseMutex();
+                m_aryCamDevice[nDeviceNo].m_pDevMutex.Close();
                 lRetVal = (Int64)eErrorNumber.ERROR_CN_FALSE;
             }
 
@@ -2511,7 +2522,7 @@ namespace MELTAVO
 
             try
             {
-                pSr = new StreamReader(new FileStream(strPath, FileMode.Open));
+                pSr = new StreamReader(new FileStream(strPath, FileMode.Open, FileAccess.Read));
             }
             catch (Exception)
             {
@@ -2646,6 +2657,7 @@ namespace MELTAVO
                 bRetVal = true;
             }
 
+            pSr.Close();
             Thread.Sleep(1000);
             return bRetVal;
         }
@@ -2752,6 +2764,8 @@ namespace MELTAVO
                 Array.Copy(fWrite.byFWriteR18uMS, (int)ulIndex, pnSendData, 0, (int)ulSendSize);
                 ulIndex += ulSendSize;
 
+                // Each chunk gets its own retries.
+                uiRetryCount = 0;
                 do
                 {
                     //SENT コマンド

@@ -221,12 +221,14 @@ namespace MELTAVO
                     char[] conData = new char[4 + byData.Length];
 
                     Array.Copy(data, 0, conData, 0, 4);
+
+                    // Each field is reversed before it is decoded, as GetArrayChar reversed it
+                    // when it was written.
+                    Array.Reverse(conData, 0, 4);
                     this.dwCommand = (long)ChngType.AryCharToLong(conData);
 
-                    // The reversal spans the whole scratch array and not just the first four
-                    // entries, so the value decoded next depends on the payload length as well.
-                    Array.Reverse(conData, 0, conData.Length);
                     Array.Copy(data, 4, conData, 0, 4);
+                    Array.Reverse(conData, 0, 4);
                     this.dwLen = (long)ChngType.AryCharToLong(conData);
 
                     Array.Reverse(conData, 0, conData.Length);
@@ -390,12 +392,12 @@ namespace MELTAVO
             }
 
             /// <summary>
-            /// Returns 6, the field count, while SetArrayChar and GetArrayChar touch 12 buffer
-            /// entries.
+            /// Returns 12, the buffer entries SetArrayChar and GetArrayChar touch (six 16-bit
+            /// fields).
             /// </summary>
             public static int GetSize()
             {
-                return 6;
+                return 12;
             }
 
         }
