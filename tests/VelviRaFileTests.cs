@@ -81,6 +81,16 @@ namespace Tests
                 pData.GetImageData().GetAllData(ref objList, DataType.DARK);
                 Assert.EndsWith("," + ((ushort[])objList[0])[128] + "," + ((ushort[])objList[1])[128], arystrLines[14 + 128]);
                 Assert.False(File.Exists(strFile));
+
+                // a file that another program keeps open is named in a write error
+                using (new FileStream(strDark, FileMode.Open, FileAccess.Read, FileShare.None))
+                {
+                    Func<string> message = AnswerMessageBox();
+                    AnswerFileDialog(strFile);
+                    Click(m_pMainForm, "MenuItemTextDataSave_Click");
+                    PumpUntil(() => message() != null, 5000);
+                    Assert.EndsWith("_dark_only_Dark.csv", message());
+                }
             }
             finally
             {

@@ -104,6 +104,38 @@ namespace Tests
         }
 
         [Fact]
+        public void GraphControlScalesAndPaintsAnySeries()
+        {
+            using (Form form = new Form())
+            using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(400, 300))
+            {
+                CGraph cGraph = new CGraph();
+                cGraph.Size = bmp.Size;
+                form.Controls.Add(cGraph);
+                form.Show();
+
+                // all-negative data: the auto maximum is the data's own
+                System.Collections.ArrayList aryX = new System.Collections.ArrayList { 1.0, 2.0, 3.0 };
+                System.Collections.ArrayList aryY = new System.Collections.ArrayList { -10.0, -5.0, -7.0 };
+                cGraph.AddData(ref aryX, ref aryY);
+                Assert.Equal(-5.0, Scale(cGraph, true)[1]);
+
+                // a series without points draws nothing; the bottom axis spans the plot
+                System.Collections.ArrayList aryNoX = new System.Collections.ArrayList(), aryNoY = new System.Collections.ArrayList();
+                cGraph.AddData(ref aryNoX, ref aryNoY);
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
+                {
+                    cGraph.Draw(g, new System.Drawing.Rectangle(System.Drawing.Point.Empty, bmp.Size));
+                }
+                System.Drawing.Rectangle rc = Field<System.Drawing.Rectangle>(cGraph, "m_rcGraph");
+                for (int x = rc.Left + 1; x < rc.Right; x++)
+                {
+                    Assert.Equal(System.Drawing.Color.Black.ToArgb(), bmp.GetPixel(x, rc.Bottom).ToArgb());
+                }
+            }
+        }
+
+        [Fact]
         public void GraphOptionsTabSetsLineStyleAndTitles()
         {
             ChildForm pChild = StartMainForm();

@@ -26,6 +26,22 @@ namespace Tests
         }
 
         [Fact]
+        public void AveragesLeaveTheStoredScansAsTheyWere()
+        {
+            ImageData pImage = new ImageData();
+            foreach (DataType type in new[] { DataType.MONITOR, DataType.MEASURE, DataType.DARK, DataType.REFERENCE })
+            {
+                pImage.AddData(new ushort[] { 100, 200 }, type);
+                pImage.AddData(new ushort[] { 300, 400 }, type);
+                Assert.Equal(new ushort[] { 200, 300 }, pImage.GetAverageData(type));
+                Assert.Equal(new ushort[] { 200, 300 }, pImage.GetAverageData(type));
+                ushort[] aryusLast = null;
+                Assert.True(pImage.GetNewData(ref aryusLast, type));
+                Assert.Equal(new ushort[] { 300, 400 }, aryusLast);
+            }
+        }
+
+        [Fact]
         public void MonitorRunsUntilStopped()
         {
             ChildForm pChild = StartMainForm();

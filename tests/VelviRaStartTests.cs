@@ -70,6 +70,18 @@ namespace Tests
         }
 
         [Fact]
+        public void SpectrometerGoneBeforeTheMainWindowSaysSoAndCloses()
+        {
+            // unplugged while the coefficients were on screen
+            Environment.SetEnvironmentVariable("MELTAVO_STANDIN_DEVICES", "0");
+            Func<string> message = AnswerMessageBox();
+            m_pMainForm = new MainForm(new double[] { 300, 1.75, 0, 0, 0, 0 });
+            m_pMainForm.Show();
+            PumpUntil(() => m_pMainForm.IsDisposed, 5000);
+            Assert.Equal("No spectrometer was found. Check the USB connection and start VelviRa again.", message());
+        }
+
+        [Fact]
         public void SaveSettingIsKeptInTheIniFileForTheNextStart()
         {
             string strIni = Application.UserAppDataPath + "\\VelviRa.ini";

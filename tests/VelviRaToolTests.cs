@@ -55,6 +55,35 @@ namespace Tests
             Assert.Equal(1UL, ulGain);
         }
 
+        private static string Step(CNumericEdit edt, string strText, int nCaret, Keys key)
+        {
+            edt.Text = strText;
+            edt.SelectionStart = nCaret;
+            Call(edt, "OnKeyDown", new KeyEventArgs(key));
+            return edt.Text;
+        }
+
+        [Fact]
+        public void ParameterFieldsStepTheDigitLeftOfTheCaretAndKeepFractions()
+        {
+            CommUSB pCommUSB = null;
+            using (ParameterDlg dlg = new ParameterDlg(ref pCommUSB, 0))
+            {
+                dlg.Show();
+                CNumericEdit edt = Field<CNumericEdit>(dlg, "edtIntegrationTime");
+                Assert.Equal("0", Step(edt, "100", 1, Keys.Down));
+                Assert.Equal(0, edt.SelectionStart);
+                Assert.Equal("2.5", Step(edt, "1.5", 1, Keys.Up));
+                Assert.Equal("0.6", Step(edt, "0.5", 3, Keys.Up));
+                Assert.Equal("9.", Step(edt, "10.", 2, Keys.Down));
+                Assert.Equal("1.", Step(edt, "-.", 2, Keys.Up));
+
+                edt.Text = "0.5";
+                Call(edt, "OnLostFocus", EventArgs.Empty);
+                Assert.Equal("0.5", edt.Text);
+            }
+        }
+
         [Fact]
         public void CalculationSettingsChangeTheDisplayedData()
         {

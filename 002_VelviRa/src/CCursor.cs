@@ -48,8 +48,10 @@ class CCursor
     {
         try
         {
-            m_pen = new Pen(col, nWidth);
-            m_pen.DashStyle = style;
+            Pen pen = new Pen(col, nWidth);
+            pen.DashStyle = style;
+            m_pen.Dispose();
+            m_pen = pen;
         }
         catch (Exception)
         {

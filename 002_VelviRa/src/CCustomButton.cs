@@ -159,7 +159,7 @@ public class CCustomButton : Button
             ptTextpos.Y += 1;
         }
 
-        e.Graphics.DrawString(Text, Font, new SolidBrush(Color.Black), ptTextpos.X, ptTextpos.Y);
+        e.Graphics.DrawString(Text, Font, Brushes.Black, ptTextpos.X, ptTextpos.Y);
 
         return true;
     }
@@ -247,6 +247,8 @@ public class CCustomButton : Button
                 return false;
         }
 
+        pen1.Dispose();
+        pen2.Dispose();
         return true;
     }
 
@@ -285,6 +287,7 @@ public class CCustomButton : Button
         }
 
         e.Graphics.FillRectangle(brushBtn, rcClient);
+        brushBtn.Dispose();
 
         return true;
     }

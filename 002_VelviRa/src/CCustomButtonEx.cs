@@ -112,7 +112,8 @@ internal class CCustomButtonEx : CCustomButton
                 break;
             }
 
-            Invalidate();
+            // The worker thread asks the button's own thread to repaint it.
+            BeginInvoke(new MethodInvoker(Invalidate));
             Thread.Sleep(30);
             m_nUpdateCounter++;
         }
@@ -165,6 +166,8 @@ internal class CCustomButtonEx : CCustomButton
                 break;
 
             default:
+                // A button without colors or images is painted as usual.
+                base.OnPaint(e);
                 return false;
         }
 

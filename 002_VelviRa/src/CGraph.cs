@@ -776,12 +776,12 @@ class CGraph : Panel
             return;
         }
 
-        // Max starts at 0, not at a low sentinel, so with all-negative data the auto maximum stays
-        // 0. Min starts at Int32.MaxValue, which is left in place when no shown series has points.
+        // Max starts at Int32.MinValue and min at Int32.MaxValue, so all-negative data give their
+        // own maximum. Both are left in place when no shown series has points.
         m_adblDataMin[(int)AxisType.X] = Int32.MaxValue;
         m_adblDataMin[(int)AxisType.Y] = Int32.MaxValue;
-        m_adblDataMax[(int)AxisType.X] = 0;
-        m_adblDataMax[(int)AxisType.Y] = 0;
+        m_adblDataMax[(int)AxisType.X] = Int32.MinValue;
+        m_adblDataMax[(int)AxisType.Y] = Int32.MinValue;
 
         // GetGraphData looks up by ID, not by position, so this loop relies on IDs matching list
         // positions. That holds only while IDs are handed out from 0 in order.
@@ -896,7 +896,10 @@ class CGraph : Panel
         rc.Width += 1;
         rc.Height += 1;
 
-        g.FillRectangle(new SolidBrush(m_colBackGraph), rc);
+        using (SolidBrush brush = new SolidBrush(m_colBackGraph))
+        {
+            g.FillRectangle(brush, rc);
+        }
         DrawGrid(g);
     }
     protected void DrawTitle(Graphics g)
@@ -912,7 +915,7 @@ class CGraph : Panel
 
         sf.Alignment = StringAlignment.Center;
         sf.LineAlignment = StringAlignment.Center;
-        g.DrawString(m_strTitle, Font, new SolidBrush(Color.Black), pt, sf);
+        g.DrawString(m_strTitle, Font, Brushes.Black, pt, sf);
     }
     protected void DrawMousePos(Graphics g)
     {
@@ -947,11 +950,15 @@ class CGraph : Panel
 
         sf.Alignment = StringAlignment.Center;
         sf.LineAlignment = StringAlignment.Center;
-        g.DrawString(strVal, Font, new SolidBrush(m_colFrame), pt, sf);
+        using (SolidBrush brush = new SolidBrush(m_colFrame))
+        {
+            g.DrawString(strVal, Font, brush, pt, sf);
+        }
     }
     protected void DrawAccessories(Graphics g)
     {
         DrawTitle(g);
+        DrawMousePos(g);
         if (m_bRoi)
         {
             m_objRoi.Draw(g);
@@ -1068,6 +1075,8 @@ class CGraph : Panel
                 // the Y block is the last part.
                 if (dblGridCount == 0)
                 {
+                    pen.Dispose();
+                    brash.Dispose();
                     return;
                 }
 
@@ -1192,6 +1201,8 @@ class CGraph : Panel
                 }
             }
         }
+        pen.Dispose();
+        brash.Dispose();
     }
     protected bool CalcGrid(double dblMin, double dblMax, ref double dblStart, ref double dblStep)
     {
@@ -1410,6 +1421,8 @@ class CGraph : Panel
                 pEndX.Y -= (int)(Font.Height * 1.5);
                 g.DrawString(m_astrUnit[(int)AxisType.Y], Font, brash, pEndX, sf);
             }
+            pen.Dispose();
+            brash.Dispose();
         }
         catch (Exception ecp)
         {
@@ -1440,7 +1453,8 @@ class CGraph : Panel
         Pen pen;
         Rectangle cliprect = m_rcGraph;
 
-        if (pData == null)
+        // A series without points has nothing to draw.
+        if (pData == null || pData.m_nEndIndex < pData.m_nStartIndex)
         {
             return false;
         }
@@ -1455,7 +1469,6 @@ class CGraph : Panel
 
         if (m_bLogFlag)
         {
-            // Assumes a non-empty series. With zero points, index m_nStartIndex 0 is out of range.
             ptOrigin.X = ValueToPosition(
                 (double)pData.m_pAryDataX[pData.m_nStartIndex], AxisType.X);
             ptOrigin.Y = ValueToPositionForLog(
@@ -1496,6 +1509,7 @@ class CGraph : Panel
         }
 
         g.ResetClip();
+        pen.Dispose();
 
         return true;
     }

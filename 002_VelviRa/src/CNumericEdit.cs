@@ -17,6 +17,7 @@ class CNumericEdit : TextBox
 
     protected override void OnKeyDown(KeyEventArgs e)
     {
+        base.OnKeyDown(e);
         long lAdd = 0;
         long lValue = 0;
 
@@ -30,6 +31,7 @@ class CNumericEdit : TextBox
         bool bReturn = false;
 
         int nIndex = 0;
+        int nDecimals = 0;
 
         if (e.KeyValue == (int)Keys.Up)
         {
@@ -49,6 +51,7 @@ class CNumericEdit : TextBox
         {
             bReturn = true;
             nIndex = strBuff.IndexOf(".");
+            nDecimals = strBuff.Length - nIndex - 1;
             strBuff = strBuff.Replace(".", "");
         }
 
@@ -59,10 +62,11 @@ class CNumericEdit : TextBox
             if ((nPosition + nSelect != 1) || strBuff.Length == 0 || strBuff[0] != '-')
             {
                 // The power of ten comes from the distance between the selection end and the end
-                // of the text. With "1234" and the caret after "2", the step is 100. The count
-                // still includes the removed decimal point.
-                lAdd *= (long)(Math.Pow(10, (double)(nLength - (nPosition + nSelect))));
-                if (strBuff != string.Empty)
+                // of the text. With "1234" and the caret after "2", the step is 100. A removed
+                // decimal point to the right of the caret is not counted.
+                lAdd *= (long)(Math.Pow(10, (double)(nLength - (nPosition + nSelect)
+                    - ((bReturn && nLength - (nPosition + nSelect) > nDecimals) ? 1 : 0))));
+                if (strBuff != string.Empty && strBuff != "-")
                 {
                     lValue = long.Parse(strBuff) + lAdd;
                 }
@@ -71,7 +75,8 @@ class CNumericEdit : TextBox
                     lValue += lAdd;
                 }
 
-                strBuff = lValue.ToString();
+                // Keeps a zero before the decimals, so "0.5" plus 0.1 gives "06", not "6".
+                strBuff = lValue.ToString(new string('0', nDecimals + 1));
             }
             else
             {
@@ -82,13 +87,13 @@ class CNumericEdit : TextBox
         this.Text = strBuff;
         if (bReturn == true)
         {
-            // The decimal point goes back at its original index, so it moves relative to the
-            // digits when the digit count changes, for example when a carry occurs.
-            this.Text = this.Text.Insert(nIndex, ".");
+            // The decimal point goes back with the same number of digits after it, so a carry
+            // or a shorter result keeps the value's scale.
+            this.Text = this.Text.Insert(this.Text.Length - nDecimals, ".");
         }
 
         // Keeps the caret at the same distance from the end of the text when the length changes.
-        nPosition += this.Text.Length - nLength;
+        nPosition = Math.Max(0, nPosition + this.Text.Length - nLength);
 
         if (this.Text.Length <= this.MaxLength)
         {
@@ -107,6 +112,7 @@ class CNumericEdit : TextBox
 
     protected override void OnKeyPress(KeyPressEventArgs e)
     {
+        base.OnKeyPress(e);
         if (!char.IsDigit(e.KeyChar) &&
             !char.IsControl(e.KeyChar) &&
             e.KeyChar != '-' &&
@@ -155,15 +161,21 @@ class CNumericEdit : TextBox
                 --this.SelectionStart;
             }
         }
+        // Setting Text puts the caret at the start, so the corrected position is set again.
+        int nCaret = this.SelectionStart;
         this.Text = res;
+        this.SelectionStart = nCaret;
         base.OnTextChanged(e);
     }
     protected override void OnLostFocus(EventArgs e)
     {
-        // Trims leading zeros, then a leading point. The trailing zeros and point are trimmed only
-        // when a point is present, so an integer such as "100" keeps its zeros.
+        // Trims leading zeros, keeping one before a leading point. The trailing zeros and point
+        // are trimmed only when a point is present, so an integer such as "100" keeps its zeros.
         this.Text = this.Text.TrimStart('0');
-        this.Text = this.Text.TrimStart('.');
+        if (this.Text.StartsWith("."))
+        {
+            this.Text = "0" + this.Text;
+        }
         if(this.Text.Contains(".") == true)
         {
             this.Text = this.Text.TrimEnd('0');
@@ -173,5 +185,6 @@ class CNumericEdit : TextBox
         {
             this.Text = "0";
         }
+        base.OnLostFocus(e);
     }
 }

@@ -2704,6 +2704,7 @@ namespace VelviRa
                 if (calibCoeffWriteDlg.ShowDialog() != DialogResult.OK)
                 {
                     e.Cancel = true;
+                    m_bOpen = true;
                     return;
                 }
 

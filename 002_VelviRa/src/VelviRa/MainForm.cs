@@ -135,8 +135,15 @@ namespace VelviRa
 			//初期化
             bool bRet = false;
             // Initialize must run first. It creates m_pCommUSB, the common data and the lock
-            // object that OpenDevice and the menu code use.
+            // object that OpenDevice and the menu code use. Without them the window cannot work,
+            // so it says the spectrometer was not found and closes.
             bRet = Initialize();
+            if (!bRet)
+            {
+                MessageBox.Show(Resources.STR_ERR_SPECTROMETERNOTFOUND, VelviRaDef.D_APP_NAME);
+                this.BeginInvoke(new MethodInvoker(this.Close));
+                return;
+            }
             bRet = OpenDevice();
 		}
 
@@ -737,9 +744,11 @@ namespace VelviRa
             strFileName = pSaveFileDialog.FileName;
             //Measure
 
-            if (pImgData.GetDataCount(DataType.MEASURE) > 0)
+            // A file that cannot be written is named in a write error box.
+            if (pImgData.GetDataCount(DataType.MEASURE) > 0 &&
+                !SaveMeasureData(strFileName, pDataManager, DataType.MEASURE, bWaveLength))
             {
-                SaveMeasureData(strFileName, pDataManager, DataType.MEASURE, bWaveLength);
+                MessageBox.Show(strFileName, Resources.STR_TITLE_WRITE_ERROR);
             }
 
             //Dark
@@ -757,7 +766,10 @@ namespace VelviRa
                 strHeadFileName = strHeadFileName + "_Dark.csv";
 
                 strFileName = strFolder + "\\" + strHeadFileName;
-                SaveMeasureData(strFileName, pDataManager, DataType.DARK, bWaveLength);
+                if (!SaveMeasureData(strFileName, pDataManager, DataType.DARK, bWaveLength))
+                {
+                    MessageBox.Show(strFileName, Resources.STR_TITLE_WRITE_ERROR);
+                }
             }
 
             //Ref
@@ -771,7 +783,10 @@ namespace VelviRa
                 strHeadFileName = strHeadFileName + "_ref.csv";
 
                 strFileName = strFolder + "\\" + strHeadFileName;
-                SaveMeasureData(strFileName, pDataManager, DataType.REFERENCE, bWaveLength);
+                if (!SaveMeasureData(strFileName, pDataManager, DataType.REFERENCE, bWaveLength))
+                {
+                    MessageBox.Show(strFileName, Resources.STR_TITLE_WRITE_ERROR);
+                }
             }
         }
 
@@ -2211,6 +2226,13 @@ namespace VelviRa
             //# CHANGE 2005.08.29 
             bRet = InitializeDataManager(nIndex,ref pDataManager);
             //#######################//
+            // A device that cannot be read is closed again, as one that cannot be opened.
+            if (!bRet)
+            {
+                m_pCommUSB.CloseDevice();
+                MessageBox.Show(Resources.STR_ERR_INVALID_HANDLE_VALUE);
+                return false;
+            }
 
             //子ウィンドウを開く
             m_pChildForm = new ChildForm();
@@ -2394,7 +2416,7 @@ namespace VelviRa
                 //アクティブのとき 色を元に戻す
                 m_pChildForm.ChangeGraphColor(true);
             }
-            else if (childForm != null)
+            else if (m_pChildForm != null)
             {
                 m_pChildForm.ChangeGraphColor(false);
             }
@@ -2895,8 +2917,9 @@ namespace VelviRa
             }
 
             // Cleanup order is: store the ini setting, close the USB device, then stop
-            // power-saving prevention if the setting had it enabled.
-            if (!e.Cancel)
+            // power-saving prevention if the setting had it enabled. A window whose Initialize
+            // failed has none of these to clean up.
+            if (!e.Cancel && m_pCommonData != null)
             {
                 WriteIniFile();
 
@@ -2924,7 +2947,7 @@ namespace VelviRa
             DataManager pDataManager = null;
 
             // The USB device is closed only when a device window with a data manager exists.
-            // Otherwise the USB layer is left as it is.
+            // Without a device window only the USB layer is uninitialized.
             if (m_pChildForm != null)
             {
                 pDataManager = m_pChildForm.GetDataManager();
@@ -2934,6 +2957,11 @@ namespace VelviRa
                     m_pCommUSB.CloseDevice();
                     m_pCommUSB.Uninitialize();
                 }
+            }
+            else
+            {
+                // The device did not open, but the USB layer was initialized.
+                m_pCommUSB.Uninitialize();
             }
         }
 

@@ -79,6 +79,7 @@ namespace VelviRa
                     {
                         //測定開始できませんメッセージ
                         MessageBox.Show(Resources.STR_ERR_SPECTROMETERNOTFOUND, VelviRaDef.D_APP_NAME);
+                        cCom.Uninitialize();
                         return;
                     }
 
@@ -87,6 +88,7 @@ namespace VelviRa
                     {
                         //測定開始できませんメッセージ
                         MessageBox.Show(Resources.STR_ERR_SPECTROMETERNOTFOUND, VelviRaDef.D_APP_NAME);
+                        cCom.Uninitialize();
                         return;
                     }
                     //校正係数取得
@@ -125,10 +127,11 @@ namespace VelviRa
 
                     Application.Run(new MainForm(dblCoeff));
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    // Any unexpected exception during start-up releases the mutex handle and exits
-                    // quietly.
+                    // Any unexpected exception during start-up or while the windows run is shown,
+                    // then the mutex handle is released and the program exits.
+                    MessageBox.Show(ex.Message, VelviRaDef.D_APP_NAME);
                     clsMutex.Close();
                     return;
                 }

@@ -71,6 +71,7 @@ namespace SampleAPL.SampleAPL
             if (iAPIStatus != 0)
             {
                 Console.WriteLine("Error code 0x{0:x04}: Module Connection list failed.", iAPIStatus);
+                objHMSUSB2.HMS_unininitalize();
                 return iAPIStatus;
             }
 
@@ -81,6 +82,7 @@ namespace SampleAPL.SampleAPL
             else
             {
                 Console.WriteLine("Module Connection list Nothing.");
+                objHMSUSB2.HMS_unininitalize();
                 // iAPIStatus is 0 here, so an empty device list returns 0 to the caller.
                 return iAPIStatus;
             }
@@ -98,6 +100,8 @@ namespace SampleAPL.SampleAPL
             if (iAPIStatus != 0)
             {
                 Console.WriteLine("Error code 0x{0:x04}: Device Error.", iAPIStatus);
+                objHMSUSB2.HMS_closeDevice(key);
+                objHMSUSB2.HMS_unininitalize();
                 return iAPIStatus;
             }
 
@@ -113,6 +117,8 @@ namespace SampleAPL.SampleAPL
                 if (iAPIStatus != 0)
                 {
                     Console.WriteLine("Error code 0x{0:x04}: HMS_getIntegrationTime failed.", iAPIStatus);
+                    objHMSUSB2.HMS_closeDevice(key);
+                    objHMSUSB2.HMS_unininitalize();
                     return iAPIStatus;
                 }
 
@@ -128,6 +134,8 @@ namespace SampleAPL.SampleAPL
                     if (iAPIStatus != 0)
                     {
                         Console.WriteLine("Error code 0x{0:x04}: HMS_getSensorData failed.", iAPIStatus);
+                        objHMSUSB2.HMS_closeDevice(key);
+                        objHMSUSB2.HMS_unininitalize();
                         return iAPIStatus;
                     }
 
