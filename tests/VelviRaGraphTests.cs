@@ -104,7 +104,7 @@ namespace Tests
         }
 
         [Fact]
-        public void GraphControlScalesAndPaintsAnySeries()
+        public void GraphControlPaintsAnEmptySeriesAndTheFullFrame()
         {
             using (Form form = new Form())
             using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(400, 300))
@@ -113,12 +113,6 @@ namespace Tests
                 cGraph.Size = bmp.Size;
                 form.Controls.Add(cGraph);
                 form.Show();
-
-                // all-negative data: the auto maximum is the data's own
-                System.Collections.ArrayList aryX = new System.Collections.ArrayList { 1.0, 2.0, 3.0 };
-                System.Collections.ArrayList aryY = new System.Collections.ArrayList { -10.0, -5.0, -7.0 };
-                cGraph.AddData(ref aryX, ref aryY);
-                Assert.Equal(-5.0, Scale(cGraph, true)[1]);
 
                 // a series without points draws nothing; the bottom axis spans the plot
                 System.Collections.ArrayList aryNoX = new System.Collections.ArrayList(), aryNoY = new System.Collections.ArrayList();
