@@ -181,7 +181,7 @@ class CNumericEdit : TextBox
             this.Text = this.Text.TrimEnd('0');
             this.Text = this.Text.TrimEnd('.');
         }
-        if (this.Text == string.Empty || this.Text == "-" || this.Text == ".")
+        if (this.Text == string.Empty || this.Text == "-")
         {
             this.Text = "0";
         }

@@ -2401,7 +2401,6 @@ namespace VelviRa
 		 ***************************************************************/
         public void ChangeChildFormColor()
         {
-            ChildForm childForm = null;
             Form form = null;
 
             // Runs whenever the active MDI child changes. When the device window becomes active,
