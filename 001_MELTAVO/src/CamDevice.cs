@@ -384,7 +384,7 @@ namespace MELTAVO
                     0,
                     ref ulRead);
 
-                if (lRet != 2)
+                if (lRet != (long)E_DEVICE_STS.COM_RESULT_BUSY)
                 {
                     break;
                 }
@@ -623,29 +623,29 @@ namespace MELTAVO
             switch ( lErrNo)
             {
 
-                case 0:
-                    lRet = 1;
+                case (long)E_DEVICE_STS.COM_RESULT_FAILED:
+                    lRet = (long)E_HMSErrCode.HMS_unsuccess;
                     break;
-                case 1:
-                    lRet = 0;
+                case (long)E_DEVICE_STS.COM_RESULT_SUCCESS:
+                    lRet = (long)E_HMSErrCode.HMS_success;
                     break;
-                case 2:
-                    lRet = 7;
+                case (long)E_DEVICE_STS.COM_RESULT_BUSY:
+                    lRet = (long)E_HMSErrCode.HMS_notAccess;
                     break;
-                case 3:
-                    lRet = 4;
+                case (long)E_DEVICE_STS.COM_RESULT_DATA_MEASURE_CONTINUE:
+                    lRet = (long)E_HMSErrCode.HMS_nowCapturing;
                     break;
-                case 4:
-                    lRet = 0;
+                case (long)E_DEVICE_STS.COM_RESULT_DATA_ACQUIRED:
+                    lRet = (long)E_HMSErrCode.HMS_success;
                     break;
-                case 5:
-                    lRet = 1;
+                case (long)E_DEVICE_STS.COM_RESULT_DATA_MEASURE_DISCONTINUE:
+                    lRet = (long)E_HMSErrCode.HMS_unsuccess;
                     break;
-                case 6:
-                    lRet = 1;
+                case (long)E_DEVICE_STS.COM_RESULT_BOOT_MODE:
+                    lRet = (long)E_HMSErrCode.HMS_unsuccess;
                     break;
-                case 7:
-                    lRet = 14;
+                case (long)E_DEVICE_STS.COM_RESULT_TIMEOUT:
+                    lRet = (long)E_HMSErrCode.HMS_timeOutErr;
                     break;
             }
 

@@ -1217,7 +1217,7 @@ namespace MELTAVO
                 // limit of 10 gives 11.
                 do
                 {
-                    bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(1u, null, 0u);
+                    bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_GET_SERIESE_INFO, null, 0u);
 
                     if (bSentCheck)
                     {
@@ -1387,7 +1387,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(2u, arychrSentData, (uint)arychrSentData.Length);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_SET_SERIESE_INFO, arychrSentData, (uint)arychrSentData.Length);
 
                 if (bSentCheck)
                 {
@@ -1509,7 +1509,7 @@ namespace MELTAVO
                 do
                 {
                     //SENT コマンド
-                    bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(3u, null, 0u);
+                    bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_GET_DEVICE_INFO, null, 0u);
 
                     if (bSentCheck)
                     {
@@ -1685,7 +1685,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(4u, arychrSentData, (uint)arychrSentData.Length);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_SET_DEVICE_INFO, arychrSentData, (uint)arychrSentData.Length);
 
                 if (bSentCheck)
                 {
@@ -1805,7 +1805,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(5u, arychrSentData, 4u);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_GET_CALIB_COEFFICIENT, arychrSentData, 4u);
 
                 if (bSentCheck)
                 {
@@ -1944,7 +1944,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(6u, arychrSentData, (uint)arychrSentData.Length);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_SET_CALIB_COEFFICIENT, arychrSentData, (uint)arychrSentData.Length);
 
                 if (bSentCheck)
                 {
@@ -2179,7 +2179,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(7u, arychrSentData, (uint)arychrSentData.Length);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_GET_E2PROM, arychrSentData, (uint)arychrSentData.Length);
 
                 if (bSentCheck)
                 {
@@ -2329,7 +2329,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(8u, arychrSentData, (uint)arychrSentData.Length);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_SET_E2PROM, arychrSentData, (uint)arychrSentData.Length);
 
                 if (bSentCheck)
                 {
@@ -2428,9 +2428,9 @@ namespace MELTAVO
             // ファーム更新中フラグをオン
             m_bFirmUpdate = true;
 
-            // The image file is parsed and size-checked against 524288 here before anything is
+            // The image file is parsed and size-checked against SFILE_MAX_SIZE before anything is
             // sent. Its data size is kept for the status polling below.
-            if (!pSformatFile.ReadSfile(strPath, 524288u))
+            if (!pSformatFile.ReadSfile(strPath, ModuleComm.SFILE_MAX_SIZE))
             {
                 m_bFirmUpdate = false;
                 return (Int64)eErrorNumber.ERROR_CN_FIRMUPDATE;
@@ -2536,7 +2536,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(4099u, null, 0u);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_SENT_EXEDATA_ST, null, 0u);
 
                 if (bSentCheck)
                 {
@@ -2610,7 +2610,7 @@ namespace MELTAVO
                     do
                     {
                         //SENT コマンド
-                        bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(4100u, arychrRead, (uint)arychrRead.Length);
+                        bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_SENT_EXEDATA_DA, arychrRead, (uint)arychrRead.Length);
 
                         if (bSentCheck)
                         {
@@ -2689,7 +2689,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(4096u, null, 0u);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_SENT_RW_SOFT_ST, null, 0u);
 
                 if (bSentCheck)
                 {
@@ -2769,7 +2769,7 @@ namespace MELTAVO
                 do
                 {
                     //SENT コマンド
-                    bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(4097u, pnSendData, (uint)ulSendSize);
+                    bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_SENT_RW_SOFT_DA, pnSendData, (uint)ulSendSize);
 
                     if (bSentCheck)
                     {
@@ -2812,7 +2812,7 @@ namespace MELTAVO
             uiRetryCount = 0;
 
             //SENT コマンド
-            bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(4098u, null, 0u);
+            bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_SENT_RW_SOFT_ED, null, 0u);
 
             if (bSentCheck)
             {
@@ -2905,7 +2905,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(9u, null, 0u);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_GET_LONG_EXPO_TIME, null, 0u);
 
                 if (bSentCheck)
                 {
@@ -2986,7 +2986,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(10u, arychrSentData, 4u);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_SET_LONG_EXPO_TIME, arychrSentData, 4u);
 
                 if (bSentCheck)
                 {
@@ -3083,7 +3083,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(15u, null, 0u);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_GET_AD_TIMING, null, 0u);
 
                 if (bSentCheck)
                 {
@@ -3191,7 +3191,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(16u, arychrSentData, 2u);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_SET_AD_TIMING, arychrSentData, 2u);
 
                 if (bSentCheck)
                 {
@@ -3297,7 +3297,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(11u, arychrSentData, 4u);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_GET_SENSOR_INFO, arychrSentData, 4u);
 
                 if (bSentCheck)
                 {
@@ -3418,7 +3418,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(12u, arychrSentData, 8u);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_SET_SENSOR_INFO, arychrSentData, 8u);
 
                 if (bSentCheck)
                 {
@@ -3591,7 +3591,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(17u, null, 0u);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_START_CAPTURE, null, 0u);
 
                 if (bSentCheck)
                 {
@@ -3668,7 +3668,7 @@ namespace MELTAVO
                 do
                 {
                      //SENT コマンド
-                    bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(19u, null, 0u);
+                    bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_ABORT_CAPTURE, null, 0u);
 
                     if (bSentCheck)
                     {
@@ -3778,7 +3778,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(13u, arychrSentData, 4u);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_GET_GAIN, arychrSentData, 4u);
 
                 if (bSentCheck)
                 {
@@ -3903,7 +3903,7 @@ namespace MELTAVO
             do
             {
                 //SENT コマンド
-                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest(14u, arychrSentData, 8u);
+                bSentCheck = m_aryCamDevice[nDeviceNo].SendRequest((uint)E_COMMAND_LIST.COM_SET_GAIN, arychrSentData, 8u);
 
                 if (bSentCheck)
                 {
