@@ -140,9 +140,9 @@ namespace MELTAVO
                 }
 
                 Array.Resize(ref pCommFormat.byData, (int)nNumberOfBytesToRead);
-                buf = new Char[(long)nBytes];
+                buf = new Char[nBytes];
 
-                for (Int32 index = 0; index < (long)nBytes; index++)
+                for (Int32 index = 0; index < nBytes; index++)
                 {
                     buf[index] = (char)readData[index];
                 }
@@ -153,7 +153,7 @@ namespace MELTAVO
                 if (lpRecBuffer != null)
                 {
                     // Copies only the payload, skipping the 12-byte header.
-                    Array.Copy(buf, (long)nIndex, lpRecBuffer, 0, nNumberOfBytesToRead);
+                    Array.Copy(buf, nIndex, lpRecBuffer, 0, nNumberOfBytesToRead);
                 }
                 lpNumberOfBytesRead = nBytes;
 
@@ -179,7 +179,7 @@ namespace MELTAVO
             byte[] aryucRecBuffer = null;
             Char[] buf = null;
             bool bRet = false;
-            ulong ulNumberOfBytesRead = 0;
+            ulong ulStatus = 0;
             Trace.WriteLine("RecvResponseFirmUpdate unReadSize = " + nBytes.ToString());
 
             try
@@ -209,11 +209,11 @@ namespace MELTAVO
 
             Array.Copy(aryucRecBuffer, 0, buf, 0, 4);
 
-            ulNumberOfBytesRead = ChngType.AryCharToLong(buf);
+            ulStatus = ChngType.AryCharToLong(buf);
 
-            Trace.WriteLine("RecvResponseFirmUpdate\tulStatus = " + ulNumberOfBytesRead.ToString());
+            Trace.WriteLine("RecvResponseFirmUpdate\tulStatus = " + ulStatus.ToString());
 
-            return (long)ulNumberOfBytesRead;
+            return (long)ulStatus;
 
         }
 
@@ -351,18 +351,18 @@ namespace MELTAVO
         {
             long lRet = 1;
             bool bRet = false;
-            uint ulWriteBuff = 0;
+            uint ulWriteSize = 0;
             ulong ulRead = 0;
-            ulong ulRetryCountInitValue = 0;
+            ulong ulRetryIndex = 0;
 
-            char[] lpWriteBuf = null;
+            char[] lpRecBuffer = null;
 
             do
             {
                 bRet = SendRequest(
                     (uint)E_COMMAND_LIST.COM_GET_CAPTURE_STATUS,
                     null,
-                    ulWriteBuff);
+                    ulWriteSize);
 
                                 if (bRet)
                 {
@@ -380,7 +380,7 @@ namespace MELTAVO
                 }
 
                 lRet = RecvResponse(
-                    ref lpWriteBuf,
+                    ref lpRecBuffer,
                     0,
                     ref ulRead);
 
@@ -389,9 +389,9 @@ namespace MELTAVO
                     break;
                 }
                 
-                ulRetryCountInitValue++;
+                ulRetryIndex++;
 
-            } while (ulRetryCount >= ulRetryCountInitValue);
+            } while (ulRetryCount >= ulRetryIndex);
 
             lRet = GetErrorCode(lRet);
 
@@ -411,8 +411,7 @@ namespace MELTAVO
             bool bRet2 = false;
             int nRetryCount = 0;
             ulong ulRead = 0;
-            ulong ulRetryValue = 0;
-            ulong ulRead2 = 0;
+            ulong ulReadSize = 0;
             ushort usFirmType = 0;
             ushort usFirmStatus;
             ushort usFirmProg;
@@ -437,7 +436,7 @@ namespace MELTAVO
             // Converts the total size into a count of 128-byte blocks, which is the unit the
             // device reports progress in.
             ulDataSize /= 128;
-            ulRetryValue = 0x6;
+            ulReadSize = 0x6;
 
 
             do
@@ -465,7 +464,7 @@ namespace MELTAVO
                 // Expects a 6-byte status: a 0x55AA marker, a state word and a progress word, each
                 // 16 bits wide.
                 bRet2 = RecvResponseFirmUpdate2(aryFirmRead,
-                    (uint)ulRetryValue,
+                    (uint)ulReadSize,
                     ref ulRead);
 
                     
@@ -477,8 +476,7 @@ namespace MELTAVO
                 return lRet;
             }
 
-            ulRead2 = ulRead;
-            if (ulRead2 != 6)
+            if (ulRead != ulReadSize)
             {
                 return (-1);
             }

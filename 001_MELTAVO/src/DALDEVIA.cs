@@ -33,8 +33,8 @@ namespace MELTAVO
 			// ReadSfile must have succeeded before this call, and dwAddress+1 must lie inside the
 			// buffer. An index outside it throws and is not caught here. Success always returns
 			// true.
-			dwMajor = (long)m_pRomBuffer[dwAddress];
-			dwMinor = (long)m_pRomBuffer[dwAddress+1];
+			dwMajor = m_pRomBuffer[dwAddress];
+			dwMinor = m_pRomBuffer[dwAddress+1];
 			return true;
 		}
 	

@@ -183,7 +183,7 @@ namespace MELTAVO
 
                 lRetVal = GetSeriseInformation(strSerial, ref pSeriesInformation);
 
-                if(lRetVal == (Int64)CommonInfo.HMS_SUCCESS)
+                if(lRetVal == CommonInfo.HMS_SUCCESS)
                 {
                     strVender = pSeriesInformation.m_strVender;
                     strProduct = pSeriesInformation.m_strProduct;
@@ -296,7 +296,7 @@ namespace MELTAVO
 
                 lRetVal = GetDeviceInformation(strSerial, ref pDeviceInformation);
 
-                if (lRetVal == (Int64)CommonInfo.HMS_SUCCESS)
+                if (lRetVal == CommonInfo.HMS_SUCCESS)
                 {
                     strUnit = pDeviceInformation.m_strUnit;
                     strSensor = pDeviceInformation.m_strSensor;
@@ -352,8 +352,8 @@ namespace MELTAVO
                 pDeviceInformation.m_strUnit = strUnit;
                 pDeviceInformation.m_strSensor = strSensor;
                 pDeviceInformation.m_strSerial = strDeviceSerial;
-                pDeviceInformation.m_lUpperWavelength = (long)lUpperWavelength;
-                pDeviceInformation.m_lLowerWavelongth = (long)lLowerWavelongth;
+                pDeviceInformation.m_lUpperWavelength = lUpperWavelength;
+                pDeviceInformation.m_lLowerWavelongth = lLowerWavelongth;
 
                 lRetVal = SetDeviceInformation(strSerial, pDeviceInformation, strCheck);
             }
@@ -615,7 +615,7 @@ namespace MELTAVO
             // CamDevice クラス 作成
             if (AddCamDevice())
             {
-                lRetVal = (Int64)CommonInfo.HMS_SUCCESS;
+                lRetVal = CommonInfo.HMS_SUCCESS;
             }
             else
             {
@@ -686,7 +686,7 @@ namespace MELTAVO
             // CamDevice オブジェクト解放
             this.DeleteObject();            
 
-            return (Int64)CommonInfo.HMS_SUCCESS;
+            return CommonInfo.HMS_SUCCESS;
 
         }
 
@@ -730,14 +730,14 @@ namespace MELTAVO
                         bMutexFlag = true;
 
                         // 排他設定
-                        string serialWin = String.Format("{0} {1}", "HMSUSB2", i);
+                        string strMutexName = String.Format("{0} {1}", "HMSUSB2", i);
 
                         try
                         {
                             // OpenExisting succeeds only when the named mutex exists. The handle
                             // is closed at once, so it does not keep the owner's mutex alive
                             // after the owner has closed the device.
-                            Mutex.OpenExisting(serialWin).Close();
+                            Mutex.OpenExisting(strMutexName).Close();
                         }
                         catch (WaitHandleCannotBeOpenedException)
                         {
@@ -762,7 +762,7 @@ namespace MELTAVO
                             // later relies on it to notice an unplugged device.
                             m_aryCamDevice[i].m_USBRMVCHK.SetDevicePath(devicepath);
 
-                            g_alSerialNo[i] = (Int64)m_aryCamDevice[i].winusb.nDevnum;
+                            g_alSerialNo[i] = m_aryCamDevice[i].winusb.nDevnum;
 
                             // カメラ配列番号をCChannelにインスタンス時に、引き渡す
                             m_aryCamDevice[i].m_nIndex = i;
@@ -840,7 +840,7 @@ namespace MELTAVO
 
             usNumber = (UInt16)m_nConnectCamCount;
 
-            return (Int64)CommonInfo.HMS_SUCCESS;
+            return CommonInfo.HMS_SUCCESS;
         }
 
         /// <summary>
@@ -943,10 +943,10 @@ namespace MELTAVO
                 if (m_aryCamDevice[i] != null)
                 {
                     //デバイスナンバと、シリアルナンバに関連はない
-                    int strCmp = String.Compare(m_aryCamDevice[i].m_strSerial, strSerial);
+                    int nCmp = String.Compare(m_aryCamDevice[i].m_strSerial, strSerial);
 
                     //同値なら0を返す
-                    if (strCmp == 0)
+                    if (nCmp == 0)
                     {
                         nDeviceNo = i;
                         bRetVal = true;
@@ -973,7 +973,7 @@ namespace MELTAVO
             UInt64 ulIntegrationTime;
             nDeviceNo = 0;
             bOpenMutexFlag = true;
-            lRetVal = (Int64)CommonInfo.HMS_SUCCESS;
+            lRetVal = CommonInfo.HMS_SUCCESS;
             ulIntegrationTime = 0;
 
             // 配列番号へ変換
@@ -984,20 +984,20 @@ namespace MELTAVO
             }
 
             // 排他設定
-            String serialWin = String.Format("{0} {1}", "HMSUSB2", nDeviceNo);
+            String strMutexName = String.Format("{0} {1}", "HMSUSB2", nDeviceNo);
 
             // If OpenExisting succeeds, another open already owns this name, in this process or
             // another one, and the open is refused. That handle is closed at once so the owner's
             // mutex, which CloseDevice releases, stays in the slot.
             try
             {
-                Mutex.OpenExisting(serialWin).Close();
+                Mutex.OpenExisting(strMutexName).Close();
             }
             catch (WaitHandleCannotBeOpenedException)
             {
                 // Creating the mutex with initiallyOwned true takes ownership on this thread.
                 // CloseDevice's ReleaseMutex depends on that ownership.
-                m_aryCamDevice[nDeviceNo].m_pDevMutex = new Mutex(true, serialWin);
+                m_aryCamDevice[nDeviceNo].m_pDevMutex = new Mutex(true, strMutexName);
                 bOpenMutexFlag = false;
             }
 
@@ -1096,7 +1096,7 @@ namespace MELTAVO
             m_aryCamDevice[nDeviceNo].m_pDevMutex.Close();
             m_aryCamDevice[nDeviceNo].m_pDevMutex = null;
 
-            return (Int64)CommonInfo.HMS_SUCCESS;
+            return CommonInfo.HMS_SUCCESS;
         }
 
 
@@ -1113,7 +1113,7 @@ namespace MELTAVO
              int nDeviceNo = 0;
              Int64 lRetVal;
              lRetVal = (Int64)eErrorNumber.ERROR_CN_COMFAIL_COMMAND;
-             UInt64 ulIntegrationDate = 0;
+             UInt64 ulIntegrationTime = 0;
 
              // 配列番号へ変換
              if (ChangeSerialToDeviceNo(strSerial, ref nDeviceNo) == false)
@@ -1143,11 +1143,11 @@ namespace MELTAVO
 
              // The return code of this read is ignored. Only the value decides, and the local
              // starts at 0 so a failed read counts as failure.
-             GetIntegrationTime(nDeviceNo, ref ulIntegrationDate);
-             if (ulIntegrationDate != 0)
+             GetIntegrationTime(nDeviceNo, ref ulIntegrationTime);
+             if (ulIntegrationTime != 0)
              {
 
-                 lRetVal = (Int64)CommonInfo.HMS_SUCCESS;
+                 lRetVal = CommonInfo.HMS_SUCCESS;
              }
 
              return lRetVal;
@@ -1169,7 +1169,7 @@ namespace MELTAVO
             UInt32 uiRetryCount = 0;
             UInt64	ulReadSize = 0;	// REPONSEに含まれるデータ部分のサイズ
 
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
             int nDeviceNo = 0;
             try
             {
@@ -1198,7 +1198,7 @@ namespace MELTAVO
 
                 try
                 {
-                    arychrRioData = new char[160];
+                    arychrRecvData = new char[160];
                 }
                 catch (Exception)
                 {
@@ -1206,7 +1206,7 @@ namespace MELTAVO
                 }
 
                 // データ取得データクリア
-                Array.Clear(arychrRioData, 0, arychrRioData.Length);
+                Array.Clear(arychrRecvData, 0, arychrRecvData.Length);
                 
                 // リトライ回数
                 uiRetryCount = 0;
@@ -1235,7 +1235,7 @@ namespace MELTAVO
 
 
                     // RESPONSE受信、きちんと受け取れたかチェック
-                    lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 160u, ref ulReadSize);
+                    lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 160u, ref ulReadSize);
                     if (lRetVal != (Int64)eCommState.RECV_RETRY)
                     {
                         break;
@@ -1249,7 +1249,7 @@ namespace MELTAVO
                 // エラーコード取得
                 lRetVal = m_aryCamDevice[nDeviceNo].GetErrorCode(lRetVal);
 
-                if (lRetVal == (Int64)CommonInfo.HMS_SUCCESS)
+                if (lRetVal == CommonInfo.HMS_SUCCESS)
                 {
                     // データを格納する
                     char[] charTmp;
@@ -1258,17 +1258,17 @@ namespace MELTAVO
                     charTmp = new char[32];
                     // Only the first three fields are read from the device. The fields are not
                     // trimmed, so any padding characters stay in the strings.
-                    Array.Copy(arychrRioData, nCounter, charTmp, 0, 32);
+                    Array.Copy(arychrRecvData, nCounter, charTmp, 0, 32);
                     pSeriesInformation.m_strVender = new string(charTmp);
                     nCounter += 32;
 
                     charTmp = new char[32];
-                    Array.Copy(arychrRioData, nCounter, charTmp, 0, 32);
+                    Array.Copy(arychrRecvData, nCounter, charTmp, 0, 32);
                     pSeriesInformation.m_strProduct = new string(charTmp);
                     nCounter += 32;
 
                     charTmp = new char[32];
-                    Array.Copy(arychrRioData, nCounter, charTmp, 0, 32);
+                    Array.Copy(arychrRecvData, nCounter, charTmp, 0, 32);
                     pSeriesInformation.m_strFirmware = new string(charTmp);
                     nCounter += 32;
 
@@ -1307,7 +1307,7 @@ namespace MELTAVO
             UInt64 ulSendSize = 0;
 
             char[] arychrSentData = null;
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
             char[] arychrTmp = null;
 
             int nCounter = 0;
@@ -1405,7 +1405,7 @@ namespace MELTAVO
 
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -1482,7 +1482,7 @@ namespace MELTAVO
             UInt32 uiRetryCount;
             UInt64 ulReadSize = 0;	// REPONSEに含まれるデータ部分のサイズ
 
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
 
             try
             {
@@ -1493,7 +1493,7 @@ namespace MELTAVO
 
                 try
                 {
-                    arychrRioData = new char[64];
+                    arychrRecvData = new char[64];
                 }
                 catch (Exception)
                 {
@@ -1501,7 +1501,7 @@ namespace MELTAVO
                 }
 
                 // 一時バッファをクリアする
-                Array.Clear(arychrRioData, 0, arychrRioData.Length);
+                Array.Clear(arychrRecvData, 0, arychrRecvData.Length);
 
                 // リトライ回数
                 uiRetryCount = 0;
@@ -1525,7 +1525,7 @@ namespace MELTAVO
                         break;
                     }
                     // RESPONSE受信、きちんと受け取れたかチェック
-                    lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 64u, ref ulReadSize);
+                    lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 64u, ref ulReadSize);
                     if (lRetVal != (Int64)eCommState.RECV_RETRY)
                     {
                         break;
@@ -1539,29 +1539,29 @@ namespace MELTAVO
                 // エラーコード取得
                 lRetVal = m_aryCamDevice[nDeviceNo].GetErrorCode(lRetVal);
 
-                if (lRetVal == (Int64)CommonInfo.HMS_SUCCESS)
+                if (lRetVal == CommonInfo.HMS_SUCCESS)
                 {
                     // データを格納する
                     char[] charTmp;
                     int nCounter = 0;
 
                     charTmp = new char[8];
-                    Array.Copy(arychrRioData, nCounter, charTmp, 0, 8);
+                    Array.Copy(arychrRecvData, nCounter, charTmp, 0, 8);
                     pDeviceInformation.m_strUnit = new string(charTmp);
                     nCounter += 8;
 
                     charTmp = new char[16];
-                    Array.Copy(arychrRioData, nCounter, charTmp, 0, 16);
+                    Array.Copy(arychrRecvData, nCounter, charTmp, 0, 16);
                     pDeviceInformation.m_strSensor = new string(charTmp);
                     nCounter += 16;
 
                     charTmp = new char[32];
-                    Array.Copy(arychrRioData, nCounter, charTmp, 0, 32);
+                    Array.Copy(arychrRecvData, nCounter, charTmp, 0, 32);
                     pDeviceInformation.m_strSerial = new string(charTmp);
                     nCounter += 32;
 
                     charTmp = new char[4];
-                    Array.Copy(arychrRioData, nCounter, charTmp, 0, 4);
+                    Array.Copy(arychrRecvData, nCounter, charTmp, 0, 4);
                     // The wavelengths travel as 4 characters in the device's byte order, and
                     // AryCharToLongWithSwap turns them around. SetDeviceInformation reverses them
                     // the same way before sending.
@@ -1569,7 +1569,7 @@ namespace MELTAVO
                     nCounter += 4;
 
                     charTmp = new char[4];
-                    Array.Copy(arychrRioData, nCounter, charTmp, 0, 4);
+                    Array.Copy(arychrRecvData, nCounter, charTmp, 0, 4);
                     pDeviceInformation.m_lLowerWavelongth = (Int64)ChngType.AryCharToLongWithSwap(charTmp);
                 }
             }
@@ -1600,7 +1600,7 @@ namespace MELTAVO
             UInt64 ulSendSize = 0;
 
             char[] arychrSentData = null;
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
             char[] arychrTmp = null;
 
             int nCounter = 0;
@@ -1703,7 +1703,7 @@ namespace MELTAVO
 
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -1742,7 +1742,7 @@ namespace MELTAVO
             UInt64 ulReadSize = 0;	// REPONSEに含まれるデータ部分のサイズ
 
             char[] arychrSentData = null;
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
 
             int i;
             double dblTmp;
@@ -1781,7 +1781,7 @@ namespace MELTAVO
             try
             {
                 arychrSentData = new char[4];
-                arychrRioData = new char[48];
+                arychrRecvData = new char[48];
                 arychrTmp = new char[8];
             }
             catch (Exception)
@@ -1791,7 +1791,7 @@ namespace MELTAVO
 
             // 一時バッファをクリアする
             Array.Clear(arychrSentData, 0, arychrSentData.Length);
-            Array.Clear(arychrRioData, 0, arychrRioData.Length);
+            Array.Clear(arychrRecvData, 0, arychrRecvData.Length);
             Array.Clear(arychrTmp, 0, arychrTmp.Length);
 
             // The index is sent as 4 characters with the order reversed, the same convention as
@@ -1823,7 +1823,7 @@ namespace MELTAVO
 
 
                 // RESPONSE受信、きちんと受け取れたかチェック
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 48u, ref ulReadSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 48u, ref ulReadSize);
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
                     break;
@@ -1837,13 +1837,13 @@ namespace MELTAVO
             // エラーコード取得
             lRetVal = m_aryCamDevice[nDeviceNo].GetErrorCode(lRetVal);
 
-            if (lRetVal == (Int64)CommonInfo.HMS_SUCCESS)
+            if (lRetVal == CommonInfo.HMS_SUCCESS)
             {
                 for (i = 0; i < 6; ++i)
                 {
                     // Coefficient i sits at character offset i*8 and is reversed before
                     // conversion. For example, coefficient 2 is taken from offsets 16..23.
-                    Array.Copy(arychrRioData, i * 8, arychrTmp, 0, 8);
+                    Array.Copy(arychrRecvData, i * 8, arychrTmp, 0, 8);
                     Array.Reverse(arychrTmp, 0, 8);
                     dblTmp = ChngType.AryCharToDouble(arychrTmp);
                     arydblCoefficient[i] = dblTmp;
@@ -1873,7 +1873,7 @@ namespace MELTAVO
 
             char[] arychrSentData = null;
             char[] arychrIndex = null;
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
 
             int i;
 
@@ -1961,7 +1961,7 @@ namespace MELTAVO
                 }
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -2100,7 +2100,7 @@ namespace MELTAVO
             UInt64 ulReadSize = 0;	// REPONSEに含まれるデータ部分のサイズ
 
             char[] arychrSentData = null;	// 送信データ
-            char[] arychrRioData = null;	// 受信データ
+            char[] arychrRecvData = null;	// 受信データ
             char[] arychrTmp = null;	// アドレス・長さ変換用
 
             UInt64[] pauLongData = null;
@@ -2150,7 +2150,7 @@ namespace MELTAVO
                 // reply holds two characters per requested byte, so usLength 4 expects 8
                 // characters back.
                 arychrSentData = new char[8];
-                arychrRioData = new char[(usLength * 2)];
+                arychrRecvData = new char[(usLength * 2)];
                 arychrTmp = new char[8];
                 pauLongData = new UInt64[2];
             }
@@ -2161,7 +2161,7 @@ namespace MELTAVO
 
             // 一時バッファをクリアする
             Array.Clear(arychrSentData, 0, arychrSentData.Length);
-            Array.Clear(arychrRioData, 0, arychrRioData.Length);
+            Array.Clear(arychrRecvData, 0, arychrRecvData.Length);
             Array.Clear(arychrTmp, 0, arychrTmp.Length);
 
             pauLongData[0] = (UInt64)usAddress;
@@ -2197,7 +2197,7 @@ namespace MELTAVO
 
 
                 // RESPONSE受信、きちんと受け取れたかチェック
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, (UInt32)(usLength * 2), ref ulReadSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, (UInt32)(usLength * 2), ref ulReadSize);
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
                     break;
@@ -2211,15 +2211,15 @@ namespace MELTAVO
             // エラーコード取得
             lRetVal = m_aryCamDevice[nDeviceNo].GetErrorCode(lRetVal);
 
-            if (lRetVal == (Int64)CommonInfo.HMS_SUCCESS)
+            if (lRetVal == CommonInfo.HMS_SUCCESS)
             {
                 // The output array must have exactly usLength*2 elements to match the reply. Any
                 // other size returns ERROR_CN_FALSE even when the device answered.
-                if (arychrRioData.Length == arybyData.Length)
+                if (arychrRecvData.Length == arybyData.Length)
                 {
-                    for (i = 0; i < arychrRioData.Length; ++i)
+                    for (i = 0; i < arychrRecvData.Length; ++i)
                     {
-                        arybyData[i] = (byte)arychrRioData[i];
+                        arybyData[i] = (byte)arychrRecvData[i];
                     }
                 }
                 else
@@ -2250,7 +2250,7 @@ namespace MELTAVO
             UInt64 ulSendSize = 0;
 
             char[] arychrSentData = null;	// 送信データ
-            char[] arychrRioData = null;	// 受信データ
+            char[] arychrRecvData = null;	// 受信データ
             char[] arychrTmp = null;	// アドレス・長さ変換用
             char[] pnBuf = null;	// 書き込みデータ
 
@@ -2346,7 +2346,7 @@ namespace MELTAVO
                 }
                 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 4u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 4u, ref ulSendSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -2469,7 +2469,7 @@ namespace MELTAVO
 
                 if (lStatus >= 100)
                 {
-                    lRetVal = (Int64)CommonInfo.HMS_SUCCESS;
+                    lRetVal = CommonInfo.HMS_SUCCESS;
                 }
                 Thread.Sleep(1000);
             }
@@ -2571,7 +2571,7 @@ namespace MELTAVO
             // エラーコード取得
             lRetVal = m_aryCamDevice[nDeviceNo].GetErrorCode(lRetVal);
 
-            if (lRetVal != (Int64)CommonInfo.HMS_SUCCESS)
+            if (lRetVal != CommonInfo.HMS_SUCCESS)
             {
                 bError = true;
             }
@@ -2603,8 +2603,7 @@ namespace MELTAVO
                     arychrRead = ChngType.StringToAryChar(strRead, strRead.Length);
 
                     Array.Resize(ref arychrRead, strRead.Length + 1);
-                    int n = arychrRead.Length - 1;
-                    arychrRead[n] = '\n';
+                    arychrRead[arychrRead.Length - 1] = '\n';
 
                     uiRetryCount = 0;
                     do
@@ -2644,7 +2643,7 @@ namespace MELTAVO
 
                     // The first line the device does not acknowledge stops the transfer. The rest
                     // of the file is not sent.
-                    if (lRetVal != (Int64)CommonInfo.HMS_SUCCESS)
+                    if (lRetVal != CommonInfo.HMS_SUCCESS)
                     {
                         bError = true;
                         break;
@@ -2721,7 +2720,7 @@ namespace MELTAVO
             // エラーコード取得
             lRetVal = m_aryCamDevice[nDeviceNo].GetErrorCode(lRetVal);
 
-            if (lRetVal != (Int64)CommonInfo.HMS_SUCCESS)
+            if (lRetVal != CommonInfo.HMS_SUCCESS)
             {
                 return false;
             }
@@ -2801,7 +2800,7 @@ namespace MELTAVO
                 // エラーコード取得
                 lRetVal = m_aryCamDevice[nDeviceNo].GetErrorCode(lRetVal);
 
-                if (lRetVal != (Int64)CommonInfo.HMS_SUCCESS)
+                if (lRetVal != CommonInfo.HMS_SUCCESS)
                 {
                     return false;
                 }
@@ -2885,11 +2884,11 @@ namespace MELTAVO
             UInt32 uiRetryCount;
             UInt64 ulReadSize = 0;	// REPONSEに含まれるデータ部分のサイズ
 
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
 
             try
             {
-                arychrRioData = new char[4];
+                arychrRecvData = new char[4];
             }
             catch(Exception)
             {
@@ -2897,7 +2896,7 @@ namespace MELTAVO
             }
 
             // データ取得データクリア
-            Array.Clear(arychrRioData, 0, 4);
+            Array.Clear(arychrRecvData, 0, 4);
 
             // リトライ回数
             uiRetryCount = 0;
@@ -2923,7 +2922,7 @@ namespace MELTAVO
                 }
 
                 // RESPONSE受信、きちんと受け取れたかチェック
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 4u, ref ulReadSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 4u, ref ulReadSize);
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
                     break;
@@ -2937,11 +2936,11 @@ namespace MELTAVO
             // エラーコード取得
             lRetVal = m_aryCamDevice[nDeviceNo].GetErrorCode(lRetVal);
 
-            if (lRetVal == (Int64)CommonInfo.HMS_SUCCESS)
+            if (lRetVal == CommonInfo.HMS_SUCCESS)
             {
                 // 積分時間を求める
-                Array.Reverse(arychrRioData);
-                ulIntegrationTime = ChngType.AryCharToLong(arychrRioData);
+                Array.Reverse(arychrRecvData);
+                ulIntegrationTime = ChngType.AryCharToLong(arychrRecvData);
             }
 
             return lRetVal;
@@ -2962,7 +2961,7 @@ namespace MELTAVO
             UInt64 ulSendSize = 0;
 
             char[] arychrSentData = null;
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
 
             try
             {
@@ -3004,7 +3003,7 @@ namespace MELTAVO
                 }
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -3040,7 +3039,7 @@ namespace MELTAVO
             UInt32 uiRetryCount;
             UInt64 ulReadSize = 0;	// REPONSEに含まれるデータ部分のサイズ
 
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
 
             // 配列番号へ変換
             if (ChangeSerialToDeviceNo(strSerial, ref nDeviceNo) == false)
@@ -3067,7 +3066,7 @@ namespace MELTAVO
             // 配列へ変換
             try
             {
-               arychrRioData = new char[2];
+               arychrRecvData = new char[2];
             }
             catch (Exception)
             {
@@ -3075,7 +3074,7 @@ namespace MELTAVO
             }
 
             // 一時バッファをクリアする
-            Array.Clear(arychrRioData, 0, arychrRioData.Length);
+            Array.Clear(arychrRecvData, 0, arychrRecvData.Length);
 
             // リトライ回数
             uiRetryCount = 0;
@@ -3102,7 +3101,7 @@ namespace MELTAVO
 
 
                 // RESPONSE受信、きちんと受け取れたかチェック
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 2u, ref ulReadSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 2u, ref ulReadSize);
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
                     break;
@@ -3116,11 +3115,11 @@ namespace MELTAVO
             // エラーコード取得
             lRetVal = m_aryCamDevice[nDeviceNo].GetErrorCode(lRetVal);
 
-            if (lRetVal == (Int64)CommonInfo.HMS_SUCCESS)
+            if (lRetVal == CommonInfo.HMS_SUCCESS)
             {
                 // 調整量を求める
-                Array.Reverse(arychrRioData);
-                usClkDelay = ChngType.AryCharToShort(arychrRioData);
+                Array.Reverse(arychrRecvData);
+                usClkDelay = ChngType.AryCharToShort(arychrRecvData);
             }
 
             return lRetVal;
@@ -3143,7 +3142,7 @@ namespace MELTAVO
             UInt64 ulSendSize = 0;
 
             char[] arychrSentData = null;
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
 
             // 配列番号へ変換
             if (ChangeSerialToDeviceNo(strSerial, ref nDeviceNo) == false)
@@ -3209,7 +3208,7 @@ namespace MELTAVO
                 }
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -3247,7 +3246,7 @@ namespace MELTAVO
             UInt64 ulReadSize = 0;	// REPONSEに含まれるデータ部分のサイズ
 
             char[] arychrSentData = null;
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
             
             // 配列番号へ変換
             if (ChangeSerialToDeviceNo(strSerial, ref nDeviceNo) == false)
@@ -3276,7 +3275,7 @@ namespace MELTAVO
             try
             {
                 arychrSentData = new char[4];
-                arychrRioData = new char[4];
+                arychrRecvData = new char[4];
             }
             catch (Exception)
             {
@@ -3285,7 +3284,7 @@ namespace MELTAVO
 
             // 一時バッファをクリアする
             Array.Clear(arychrSentData, 0, arychrSentData.Length);
-            Array.Clear(arychrRioData, 0, arychrRioData.Length);
+            Array.Clear(arychrRecvData, 0, arychrRecvData.Length);
 
             arychrSentData = ChngType.LongToAryChar(ulFlag);
             Array.Reverse(arychrSentData);
@@ -3316,7 +3315,7 @@ namespace MELTAVO
 
 
                 // RESPONSE受信、きちんと受け取れたかチェック
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 4u, ref ulReadSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 4u, ref ulReadSize);
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
                     break;
@@ -3330,10 +3329,10 @@ namespace MELTAVO
             // エラーコード取得
             lRetVal = m_aryCamDevice[nDeviceNo].GetErrorCode(lRetVal);
 
-            if (lRetVal == (Int64)CommonInfo.HMS_SUCCESS)
+            if (lRetVal == CommonInfo.HMS_SUCCESS)
             {
-                Array.Reverse(arychrRioData);
-                ulData = ChngType.AryCharToLong(arychrRioData);
+                Array.Reverse(arychrRecvData);
+                ulData = ChngType.AryCharToLong(arychrRecvData);
             }
 
             return lRetVal;
@@ -3359,7 +3358,7 @@ namespace MELTAVO
             UInt64 ulSendSize = 0;
 
             char[] arychrSentData = null;
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
             char[] arychrFlag = null;
             char[] arychrData = null;
 
@@ -3436,7 +3435,7 @@ namespace MELTAVO
                 }
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -3469,7 +3468,7 @@ namespace MELTAVO
             Int64 lRetVal;
             int nDeviceNo = 0;
             lRetVal = (Int64)eErrorNumber.ERROR_CN_FALSE;
-            UInt64 ulSelectFlag;	// 前回の積分時間
+            UInt64 ulPrevIntegrationTime;	// 前回の積分時間
             bool bSetIntegTime = false;
 
             // 配列番号へ変換
@@ -3493,7 +3492,7 @@ namespace MELTAVO
             // デバイスチェック
             if (m_aryCamDevice[nDeviceNo].CheckDevice())
             {
-                lRetVal = (Int64)CommonInfo.HMS_SUCCESS;
+                lRetVal = CommonInfo.HMS_SUCCESS;
             }
             else
             {
@@ -3513,16 +3512,16 @@ namespace MELTAVO
             }
 
             // 積分時間が前回と違う場合は、積分時間をセットして、起動コマンド送信
-            ulSelectFlag = m_aryCamDevice[nDeviceNo].GetIntegrationTime();
+            ulPrevIntegrationTime = m_aryCamDevice[nDeviceNo].GetIntegrationTime();
             // After a time change, a capture is started and read once. That buffer is then zeroed
             // and the code waits 10 ms, so the spectrum returned always comes from the second
             // capture at the new time.
-            if (ulIntegrationTime != ulSelectFlag)
+            if (ulIntegrationTime != ulPrevIntegrationTime)
             {
                 // 積分時間をセット
                 lRetVal = SetIntegrationTime(nDeviceNo, ulIntegrationTime);
 
-                if (lRetVal == (Int64)CommonInfo.HMS_SUCCESS)
+                if (lRetVal == CommonInfo.HMS_SUCCESS)
                 {
                     // The cache is updated only after the device accepts the new time, so a failed
                     // set is tried again on the next call.
@@ -3540,7 +3539,7 @@ namespace MELTAVO
                 // 起動コマンドを送信する
                 lRetVal = StartCapture(nDeviceNo);
 
-                if (lRetVal == (Int64)CommonInfo.HMS_SUCCESS)
+                if (lRetVal == CommonInfo.HMS_SUCCESS)
                 {
                     lRetVal = m_aryCamDevice[nDeviceNo].GetSensorData(m_ulRetryCount, bSetIntegTime, aryusIntegrationData);
                     
@@ -3552,7 +3551,7 @@ namespace MELTAVO
             // This capture runs on every call, whether or not the time changed.
             lRetVal = StartCapture(nDeviceNo);
 
-            if (lRetVal == (Int64)CommonInfo.HMS_SUCCESS)
+            if (lRetVal == CommonInfo.HMS_SUCCESS)
             {
                 // 分光波長データ取得
                 lRetVal = m_aryCamDevice[nDeviceNo].GetSensorData(m_ulRetryCount, bSetIntegTime, aryusIntegrationData);
@@ -3575,7 +3574,7 @@ namespace MELTAVO
             UInt32 uiRetryCount;
             UInt64 ulSendSize = 0;
 
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
 
             // A negative index cannot come from ChangeSerialToDeviceNo and is treated as a closed
             // device.
@@ -3609,7 +3608,7 @@ namespace MELTAVO
 
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -3643,7 +3642,7 @@ namespace MELTAVO
             UInt32 uiRetryCount;
             UInt64 ulSendSize = 0;
 
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
             
             // 配列番号へ変換
             if (ChangeSerialToDeviceNo(strSerial, ref nDeviceNo) == false)
@@ -3685,7 +3684,7 @@ namespace MELTAVO
                     }
 
                     // RESPONSE受信
-                    lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 0u, ref ulSendSize);
+                    lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
 
                     if (lRetVal != (Int64)eCommState.RECV_RETRY)
                     {
@@ -3702,7 +3701,7 @@ namespace MELTAVO
             }
             else
             {
-                lRetVal = (Int64)CommonInfo.HMS_SUCCESS;
+                lRetVal = CommonInfo.HMS_SUCCESS;
             }
 
             // デバイスキャプチャフラグをクリア
@@ -3728,7 +3727,7 @@ namespace MELTAVO
             UInt64 ulReadSize = 0;
 
             char[] arychrSentData = null;
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
 
             // 配列番号へ変換
             if (ChangeSerialToDeviceNo(strSerial, ref nDeviceNo) == false)
@@ -3758,7 +3757,7 @@ namespace MELTAVO
             try
             {
                 arychrSentData = new char[4];
-                arychrRioData = new char[4];
+                arychrRecvData = new char[4];
             }
             catch (Exception)
             {
@@ -3767,7 +3766,7 @@ namespace MELTAVO
 
             // 一時バッファをクリアする
             Array.Clear(arychrSentData, 0, arychrSentData.Length);
-            Array.Clear(arychrRioData, 0, arychrRioData.Length);
+            Array.Clear(arychrRecvData, 0, arychrRecvData.Length);
 
             arychrSentData = ChngType.LongToAryChar(ulMode);
             Array.Reverse(arychrSentData);
@@ -3797,7 +3796,7 @@ namespace MELTAVO
 
 
                 // RESPONSE受信、きちんと受け取れたかチェック
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 4u, ref ulReadSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 4u, ref ulReadSize);
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
                     break;
@@ -3811,10 +3810,10 @@ namespace MELTAVO
             // エラーコード取得
             lRetVal = m_aryCamDevice[nDeviceNo].GetErrorCode(lRetVal);
 
-            if (lRetVal == (Int64)CommonInfo.HMS_SUCCESS)
+            if (lRetVal == CommonInfo.HMS_SUCCESS)
             {
-                Array.Reverse(arychrRioData);
-                ulGain = ChngType.AryCharToLong(arychrRioData);
+                Array.Reverse(arychrRecvData);
+                ulGain = ChngType.AryCharToLong(arychrRecvData);
             }
 
 
@@ -3838,7 +3837,7 @@ namespace MELTAVO
             UInt64 ulSendSize = 0;
 
             char[] arychrSentData = null;
-            char[] arychrRioData = null;
+            char[] arychrRecvData = null;
             char[] arychrMode = null;
             char[] arychrGain = null;
             // 配列番号へ変換
@@ -3921,7 +3920,7 @@ namespace MELTAVO
 
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRioData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -3963,7 +3962,7 @@ namespace MELTAVO
 
             m_ulRetryCount = ulRetryCount;
 
-            return (Int64)CommonInfo.HMS_SUCCESS;
+            return CommonInfo.HMS_SUCCESS;
         }
     }
 }

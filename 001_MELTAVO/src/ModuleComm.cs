@@ -151,13 +151,13 @@ namespace MELTAVO
                 {
                     char[] conData = new char[2];
                     Array.Copy(data, 0, conData, 0, 2);
-                    this.wSTATUS = (ushort)ChngType.AryCharToShort(conData);
+                    this.wSTATUS = ChngType.AryCharToShort(conData);
 
                     Array.Copy(data, 2, conData, 0, 2);
-                    this.wTimeH = (ushort)ChngType.AryCharToShort(conData);
+                    this.wTimeH = ChngType.AryCharToShort(conData);
 
                     Array.Copy(data, 4, conData, 0, 2);
-                    this.wTimeL = (ushort)ChngType.AryCharToShort(conData);
+                    this.wTimeL = ChngType.AryCharToShort(conData);
 
                 }
                 catch (System.Exception)
