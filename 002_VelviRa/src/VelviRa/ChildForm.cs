@@ -1553,8 +1553,8 @@ namespace VelviRa
             // The initial X range runs from the first to the last converted wavelength.
             dblMaxXScale = (double)aryXWavelength[usPixelSize - 1];
             dblMinYScale = 0;
-            // 65535 is the largest ushort, the top of the raw count range.
-            dblMaxYScale = 65535;
+            // D_GRAPH_YAXIS_MAX (65535) is the largest ushort, the top of the raw count range.
+            dblMaxYScale = VelviRaDef.D_GRAPH_YAXIS_MAX;
             cGraph.SetScale(CGraph.AxisType.X, CGraph.ScaleType.Fix, dblMinXScale, dblMaxXScale);
             cGraph.SetScale(CGraph.AxisType.Y, CGraph.ScaleType.Fix, dblMinYScale, dblMaxYScale);
 
@@ -2583,7 +2583,7 @@ namespace VelviRa
 
             // Y軸倍率を設定
             dblMinYScale = 0;
-            dblMaxYScale = 65535;
+            dblMaxYScale = VelviRaDef.D_GRAPH_YAXIS_MAX;
 
             cGraph.SetScale(CGraph.AxisType.X, CGraph.ScaleType.Fix, dblMinXScale, dblMaxXScale);
             cGraph.SetScale(CGraph.AxisType.Y, CGraph.ScaleType.Fix, dblMinYScale, dblMaxYScale);

@@ -2304,9 +2304,9 @@ namespace VelviRa
                 return false;
             }
             
-            // The pixel count is fixed at 256 rather than read from the device. It sizes the
-            // arrays for loaded spectra and the number of rows SaveMeasureData writes.
-            usPixelCount = 256;
+            // The pixel count is fixed at D_PIXELSIZE (256) rather than read from the device. It
+            // sizes the arrays for loaded spectra and the number of rows SaveMeasureData writes.
+            usPixelCount = VelviRaDef.D_PIXELSIZE;
             pEEPROMData.m_usPixelSize = usPixelCount;
 
             lRet = m_pCommUSB.GetCalibrationCoefficient(ref pEEPROMData.m_arydblCalibValue);

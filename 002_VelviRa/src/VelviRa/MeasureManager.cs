@@ -20,7 +20,7 @@ namespace VelviRa
         private int m_nIndex = -1;
 
         private DataType m_objDataType = DataType.MONITOR;
-        private ushort m_usPixelSize = 256;
+        private ushort m_usPixelSize = VelviRaDef.D_PIXELSIZE;
 
         private ChildForm m_pChildForm = null;
         private ImageData m_pImageData = null;
