@@ -1008,14 +1008,14 @@ class CGraph : Panel
     }
     protected void DrawGrid(Graphics g)
     {
-        double[] vNow = new double[(int)AxisType.Count];
+        double[] vMin = new double[(int)AxisType.Count];
         double[] vMax = new double[(int)AxisType.Count];
         double dblRange = 0;
         double dblStep = 0;
         Point pDraw = new Point(0, 0); // 目盛りと目盛り線の位置(実画面座標系)
         Point pt = new Point(0, 0);
         Pen pen = null;
-        SolidBrush brash = null;
+        SolidBrush brush = null;
         StringFormat sf = null;
         string strVal = "";
         bool bFlg = false;
@@ -1025,18 +1025,18 @@ class CGraph : Panel
         double dblTmp = 0;
         double dblLogCount = 0;
 
-        GetScale(ref vNow, ref vMax);
+        GetScale(ref vMin, ref vMax);
 
         pen = new Pen(m_colGrid, m_nWidthGrid);
-        brash = new SolidBrush(Color.Black);
+        brush = new SolidBrush(Color.Black);
 
         if (m_bLogFlag)
         {
-            if (vMax[(int)AxisType.X] - vNow[(int)AxisType.X] > 0)
+            if (vMax[(int)AxisType.X] - vMin[(int)AxisType.X] > 0)
             {
                 sf = new StringFormat();
                 sf.Alignment = StringAlignment.Center;
-                CalcGrid(vNow[(int)AxisType.X], vMax[(int)AxisType.X], ref dblRange, ref dblStep);
+                CalcGrid(vMin[(int)AxisType.X], vMax[(int)AxisType.X], ref dblRange, ref dblStep);
                 dblTmp = dblRange;
 
                 pDraw.X = ValueToPosition(dblTmp, AxisType.X);
@@ -1057,14 +1057,14 @@ class CGraph : Panel
                     strVal = String.Format("{0:F}", dblTmp);
                     strVal = strVal.TrimEnd('0');
                     strVal = strVal.TrimEnd('.');
-                    g.DrawString(strVal, Font, brash, pDraw, sf);
+                    g.DrawString(strVal, Font, brush, pDraw, sf);
                     dblTmp += dblStep;
 
                     pDraw.X = ValueToPosition(dblTmp, AxisType.X);
                 }
             }
 
-            if (vMax[(int)AxisType.Y] - vNow[(int)AxisType.Y] > 0)
+            if (vMax[(int)AxisType.Y] - vMin[(int)AxisType.Y] > 0)
             {
                 sf = new StringFormat();
                 sf.Alignment = StringAlignment.Far;
@@ -1076,7 +1076,7 @@ class CGraph : Panel
                 if (dblGridCount == 0)
                 {
                     pen.Dispose();
-                    brash.Dispose();
+                    brush.Dispose();
                     return;
                 }
 
@@ -1110,7 +1110,7 @@ class CGraph : Panel
                     strVal = strVal.TrimEnd('.');
                     if (bFlg)
                     {
-                        g.DrawString(strVal, Font, brash, pDraw, sf);
+                        g.DrawString(strVal, Font, brush, pDraw, sf);
                     }
 
                     // Stops after the last listed value, so aryGridList is never indexed past
@@ -1140,11 +1140,11 @@ class CGraph : Panel
         }
         else
         {
-            if (vMax[(int)AxisType.X] - vNow[(int)AxisType.X] > 0)
+            if (vMax[(int)AxisType.X] - vMin[(int)AxisType.X] > 0)
             {
                 sf = new StringFormat();
                 sf.Alignment = StringAlignment.Center;
-                CalcGrid(vNow[(int)AxisType.X], vMax[(int)AxisType.X], ref dblRange, ref dblStep);
+                CalcGrid(vMin[(int)AxisType.X], vMax[(int)AxisType.X], ref dblRange, ref dblStep);
                 dblTmp = dblRange;
 
                 pDraw.X = ValueToPosition(dblTmp, AxisType.X);
@@ -1163,19 +1163,19 @@ class CGraph : Panel
                     strVal = String.Format("{0:F}", dblTmp);
                     strVal = strVal.TrimEnd('0');
                     strVal = strVal.TrimEnd('.');
-                    g.DrawString(strVal, Font, brash, pDraw, sf);
+                    g.DrawString(strVal, Font, brush, pDraw, sf);
                     dblTmp += dblStep;
 
                     pDraw.X = ValueToPosition(dblTmp, AxisType.X);
                 }
             }
 
-            if (vMax[(int)AxisType.Y] - vNow[(int)AxisType.Y] > 0)
+            if (vMax[(int)AxisType.Y] - vMin[(int)AxisType.Y] > 0)
             {
                 sf = new StringFormat();
                 sf.Alignment = StringAlignment.Far;
                 sf.LineAlignment = StringAlignment.Center;
-                CalcGrid(vNow[(int)AxisType.Y], vMax[(int)AxisType.Y], ref dblRange, ref dblStep);
+                CalcGrid(vMin[(int)AxisType.Y], vMax[(int)AxisType.Y], ref dblRange, ref dblStep);
                 dblTmp = dblRange;
 
                 pDraw.Y = ValueToPosition(dblTmp, AxisType.Y);
@@ -1194,7 +1194,7 @@ class CGraph : Panel
                     strVal = String.Format("{0:F}", dblTmp);
                     strVal = strVal.TrimEnd('0');
                     strVal = strVal.TrimEnd('.');
-                    g.DrawString(strVal, Font, brash, pDraw, sf);
+                    g.DrawString(strVal, Font, brush, pDraw, sf);
                     dblTmp += dblStep;
 
                     pDraw.Y = ValueToPosition(dblTmp, AxisType.Y);
@@ -1202,7 +1202,7 @@ class CGraph : Panel
             }
         }
         pen.Dispose();
-        brash.Dispose();
+        brush.Dispose();
     }
     protected bool CalcGrid(double dblMin, double dblMax, ref double dblStart, ref double dblStep)
     {
@@ -1303,7 +1303,7 @@ class CGraph : Panel
     }
     protected bool CalcGridForLog(ref ArrayList aryGridList, ref double dblGridCount)
     {
-        double[] vNow = new double[(int)AxisType.Count];
+        double[] vMin = new double[(int)AxisType.Count];
         double[] vMax = new double[(int)AxisType.Count];
         double dblTempCount = 0;
         double dblTmpLog = 0;
@@ -1320,7 +1320,7 @@ class CGraph : Panel
         {
             return false;
         }
-        if (!GetScale(ref vNow, ref vMax))
+        if (!GetScale(ref vMin, ref vMax))
         {
             return false;
         }
@@ -1333,7 +1333,7 @@ class CGraph : Panel
         for (dblLogCount = 0; dblLogCount < 11; dblLogCount++)
         {
             dblLog = Math.Pow(10.0, dblLogCount);
-            if (dblLog > vNow[(int)AxisType.Y])
+            if (dblLog > vMin[(int)AxisType.Y])
             {
                 dblMin = dblLogCount - 1;
                 dblMinLog = dblLogCount;
@@ -1365,7 +1365,7 @@ class CGraph : Panel
             for (dblLogCount2 = 1; dblLogCount2 < 10; dblLogCount2++)
             {
                 dblLog = dblTmpLog * dblLogCount2;
-                if (dblLog >= vNow[(int)AxisType.Y] && dblLog <= vMax[(int)AxisType.Y])
+                if (dblLog >= vMin[(int)AxisType.Y] && dblLog <= vMax[(int)AxisType.Y])
                 {
                     dblTempCount = 0;
                     dblTempCount = dblLog;
@@ -1382,13 +1382,13 @@ class CGraph : Panel
         Point pEndX = new Point(0, 0);
 
         Pen pen = null;
-        SolidBrush brash = null;
+        SolidBrush brush = null;
         StringFormat sf = new StringFormat();
 
         try
         {
             pen = new Pen(m_colFrame, m_nWidthFrame);
-            brash = new SolidBrush(Color.Black);
+            brush = new SolidBrush(Color.Black);
 
             // The axes are offset by half the pen width so that a thick frame sits outside the
             // plot area rather than covering data.
@@ -1401,7 +1401,7 @@ class CGraph : Panel
             {
                 pEndX.X = m_rcGraph.Right / 2;
                 pEndX.Y += Font.Height * 2;
-                g.DrawString(m_astrUnit[(int)AxisType.X], Font, brash, pEndX, sf);
+                g.DrawString(m_astrUnit[(int)AxisType.X], Font, brush, pEndX, sf);
             }
 
             // The vertical axis is extended down by the pen width so it meets the bottom axis
@@ -1419,10 +1419,10 @@ class CGraph : Panel
                 sf.LineAlignment = StringAlignment.Center;
                 pEndX.X = m_anBlank[(int)PosType.Left] / 2;
                 pEndX.Y -= (int)(Font.Height * 1.5);
-                g.DrawString(m_astrUnit[(int)AxisType.Y], Font, brash, pEndX, sf);
+                g.DrawString(m_astrUnit[(int)AxisType.Y], Font, brush, pEndX, sf);
             }
             pen.Dispose();
-            brash.Dispose();
+            brush.Dispose();
         }
         catch (Exception ecp)
         {

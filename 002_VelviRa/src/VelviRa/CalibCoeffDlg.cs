@@ -43,7 +43,7 @@ namespace VelviRa
         /// <summary>
         /// The coefficients accepted with OK (a new array).
         /// </summary>
-        public double[] GetGoeff()
+        public double[] GetCoeff()
         {
             return (double[])m_arydblCoeff.Clone();
         }

@@ -50,11 +50,11 @@ namespace VelviRa
 		/// <summary>
 		/// Initialzier function.
 		/// </summary>
-		public void Initialize(ref CommUSB pCommUSBL, double[] arydblCoeff)
+		public void Initialize(ref CommUSB pCommUSB, double[] arydblCoeff)
 		{
 			// Only the current reference is kept, so later reassignment of the caller's variable
 			// is not seen here.
-			this.m_pCommUSB = pCommUSBL;
+			this.m_pCommUSB = pCommUSB;
 			this.m_arydblCoeff = arydblCoeff;
 		}
 

@@ -1299,7 +1299,7 @@ namespace VelviRa
 			this.Icon = null;
 			this.Name = "ChildForm";
 			this.ShowIcon = false;
-			this.Load += new System.EventHandler(this.SpecEvaluationView_Load);
+			this.Load += new System.EventHandler(this.ChildForm_Load);
 			this.Activated += new System.EventHandler(this.ChildForm_Activated);
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ChildForm_FormClosing);
 			this.Resize += new System.EventHandler(this.ChildForm_Resize);
@@ -1609,7 +1609,7 @@ namespace VelviRa
             m_pDataManager.SetImageData(objImageData);
         }
 
-        private void SpecEvaluationView_Load(object sender, EventArgs e)
+        private void ChildForm_Load(object sender, EventArgs e)
 		{
             // GraphInitialize must come first. The later steps use the series and cursor IDs and
             // the X data it stores.

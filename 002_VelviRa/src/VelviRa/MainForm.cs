@@ -422,7 +422,7 @@ namespace VelviRa
 		 ***************************************************************/
         public void ReadTextData()
         {
-            ReadSettingDlg pReadSettingDlb = null;
+            ReadSettingDlg pReadSettingDlg = null;
             System.Windows.Forms.DialogResult dr = System.Windows.Forms.DialogResult.Cancel;
             // 追加 2005.08.29
             DataManager pDataManager = null;
@@ -448,16 +448,16 @@ namespace VelviRa
             
             // ### 2005.04.27 STEP1-① ###//
             //データの種類を上書き確認する("測定データ・リファレンスデータ・ダークデータを上書き"の文言が入っているダイアログ）
-            pReadSettingDlb = new ReadSettingDlg();
-            pReadSettingDlb.SetTitle(Resources.STR_SELECT_DATATYPE);
-            dr = pReadSettingDlb.ShowDialog();
+            pReadSettingDlg = new ReadSettingDlg();
+            pReadSettingDlg.SetTitle(Resources.STR_SELECT_DATATYPE);
+            dr = pReadSettingDlg.ShowDialog();
             if (dr != System.Windows.Forms.DialogResult.OK)
             {
                 return;
             }
             // The data type is chosen before the file, and the file content is not checked against
             // it. Any saved CSV can be loaded as any type.
-            nDataType = pReadSettingDlb.GetDataType();
+            nDataType = pReadSettingDlg.GetDataType();
             //###########################//
                 
             //上書き了承の場合は、ファイルダイアログ
@@ -1395,7 +1395,7 @@ namespace VelviRa
             {
                 // Coefficients are replaced only on OK. The data manager is handed back and the
                 // coefficient tab refreshed either way.
-                arydblTemp = pDlg.GetGoeff();
+                arydblTemp = pDlg.GetCoeff();
 
                 pDataManager.SetAppCalibCoeff(arydblTemp);
             }

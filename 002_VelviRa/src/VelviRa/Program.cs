@@ -116,7 +116,7 @@ namespace VelviRa
                     }
                     // The coefficients confirmed in the dialog, not the raw ones read earlier, go
                     // to the main window.
-                    dblCoeff = cCalibCoeffDlg.GetGoeff();
+                    dblCoeff = cCalibCoeffDlg.GetCoeff();
                     //分光器占有解除
                     cCom.CloseDevice();
                     // The device is closed and uninitialized before the main window runs, so that
