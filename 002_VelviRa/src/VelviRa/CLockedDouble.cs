@@ -6,12 +6,12 @@ namespace VelviRa
     {
         public CLockedDouble(double dblData)
         {
-            m_obj = (double)dblData;
+            m_obj = dblData;
         }
 
         public CLockedDouble()
         {
-            m_obj = (double)0;
+            m_obj = 0.0;
         }
 
 
@@ -80,7 +80,7 @@ namespace VelviRa
         /// </summary>
         public override bool Equals(object obj)
         {
-            return m_obj.Equals((object)obj);
+            return m_obj.Equals(obj);
         }
 
         public bool Equals(CLockedDouble obj)
@@ -108,7 +108,7 @@ namespace VelviRa
         {
             get
             {
-                double retVal = (double)0;
+                double retVal = 0;
                 lock (m_obj)
                 {
                     retVal = (double)m_obj;
@@ -119,7 +119,7 @@ namespace VelviRa
             {
                 lock (m_obj)
                 {
-                    m_obj = (double)value;
+                    m_obj = value;
                 }
             }
         }

@@ -6,12 +6,12 @@ namespace VelviRa
     {
         public CLockedInt(int nData)
         {
-            m_obj = (int)nData;
+            m_obj = nData;
         }
 
         public CLockedInt()
         {
-            m_obj = (int)0;
+            m_obj = 0;
         }
 
 
@@ -80,7 +80,7 @@ namespace VelviRa
         /// </summary>
         public override bool Equals(object obj)
         {
-                return m_obj.Equals((object)obj);
+                return m_obj.Equals(obj);
         }
 
         public bool Equals(CLockedInt obj)
@@ -108,7 +108,7 @@ namespace VelviRa
         {
             get
             {
-                int retVal = (int)0;
+                int retVal = 0;
                 // The stored value is boxed, so the read and the cast happen under the same lock.
                 lock (m_obj)
                 {
@@ -120,7 +120,7 @@ namespace VelviRa
             {
                 lock (m_obj)
                 {
-                    m_obj = (int)value;
+                    m_obj = value;
                 }
             }
         }

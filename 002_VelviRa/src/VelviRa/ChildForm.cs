@@ -1684,7 +1684,6 @@ namespace VelviRa
             if (objDataType == DataType.REFERENCE)
             {
                 objCalcSetting.m_bDispRefData = false;
-                objCalcSetting.m_bDispRefData = false;
                 objCalcSetting.m_bRatioRefData = false;
             }
 
@@ -1845,7 +1844,7 @@ namespace VelviRa
                         CalcData(ref aryusMeasureData, ref arydblConvRefData, true);
                         for (int i = 0; i < usPixelSize; i++)
                         {
-                            aryRefData.Add((double)arydblConvRefData[i]);
+                            aryRefData.Add(arydblConvRefData[i]);
                         }
 
                         cGraph.ShowGraph(m_nRefGraphID, true);
@@ -1976,8 +1975,8 @@ namespace VelviRa
 
                     for (int i = 0; i < nDataCount; i++)
                     {
-                        paryNewXData.Add((double)aryGaussData[0][i]);
-                        paryNewYData.Add((double)aryGaussData[1][i]);
+                        paryNewXData.Add(aryGaussData[0][i]);
+                        paryNewYData.Add(aryGaussData[1][i]);
                     }
 
                     cGraph.ShowGraph(m_nGaussGraphID, true);
@@ -2999,7 +2998,7 @@ namespace VelviRa
                         CalcData(ref aryusData, ref arydblRefData, true);
                         for (i = 0; i < usPixelSize; i++)
                         {
-                            aryRefData.Add((double)arydblRefData[i]);
+                            aryRefData.Add(arydblRefData[i]);
                         }
                         cGraph.ShowGraph(m_nRefGraphID, true);
                         cGraph.UpdateGraphData(m_nRefGraphID, aryAxisData, aryRefData);
