@@ -2282,8 +2282,8 @@ namespace VelviRa
             if (objDataType == DataType.MONITOR)
             {
                 progressBar1.Style = ProgressBarStyle.Marquee;
-                progressBar1.Minimum = 0;
-                progressBar1.Maximum = 10;
+                progressBar1.Minimum = VelviRaDef.D_PROGRESSBAR_MONITOR_MIN;
+                progressBar1.Maximum = VelviRaDef.D_PROGRESSBAR_MONITOR_MAX;
                 lblTotalScanCount.Text = "";
                 lblTotalScanCount.Visible = false;
             }
@@ -2439,22 +2439,22 @@ namespace VelviRa
             switch (objDashStyle)
             {
                 case DashStyle.Solid:
-                    cmbLineStyle.SelectedIndex = 0;
+                    cmbLineStyle.SelectedIndex = VelviRaDef.D_LINESTYLE_INDEX_SOLID;
                     break;
                 case DashStyle.Dash:
-                    cmbLineStyle.SelectedIndex = 1;
+                    cmbLineStyle.SelectedIndex = VelviRaDef.D_LINESTYLE_INDEX_DASH;
                     break;
                 case DashStyle.Dot:
-                    cmbLineStyle.SelectedIndex = 2;
+                    cmbLineStyle.SelectedIndex = VelviRaDef.D_LINESTYLE_INDEX_DOT;
                     break;
                 case DashStyle.DashDot:
-                    cmbLineStyle.SelectedIndex = 3;
+                    cmbLineStyle.SelectedIndex = VelviRaDef.D_LINESTYLE_INDEX_DASHDOT;
                     break;
                 case DashStyle.DashDotDot:
-                    cmbLineStyle.SelectedIndex = 4;
+                    cmbLineStyle.SelectedIndex = VelviRaDef.D_LINESTYLE_INDEX_DASHDOTDOT;
                     break;
                 default:
-                    cmbLineStyle.SelectedIndex = 0;
+                    cmbLineStyle.SelectedIndex = VelviRaDef.D_LINESTYLE_INDEX_SOLID;
                     break;
             }
 
@@ -2462,23 +2462,23 @@ namespace VelviRa
             // The combo index is width - 1 for widths 1 to 5. Any other width shows as 1.
             switch (nLineWidth)
             {
-                case 1:
-                    cmbLineWidth.SelectedIndex = 0;
+                case VelviRaDef.D_LINEWEDTH_VALUE_1:
+                    cmbLineWidth.SelectedIndex = VelviRaDef.D_LINEWEDTH_INDEX_1;
                     break;
-                case 2:
-                    cmbLineWidth.SelectedIndex = 1;
+                case VelviRaDef.D_LINEWEDTH_VALUE_2:
+                    cmbLineWidth.SelectedIndex = VelviRaDef.D_LINEWEDTH_INDEX_2;
                     break;
-                case 3:
-                    cmbLineWidth.SelectedIndex = 2;
+                case VelviRaDef.D_LINEWEDTH_VALUE_3:
+                    cmbLineWidth.SelectedIndex = VelviRaDef.D_LINEWEDTH_INDEX_3;
                     break;
-                case 4:
-                    cmbLineWidth.SelectedIndex = 3;
+                case VelviRaDef.D_LINEWEDTH_VALUE_4:
+                    cmbLineWidth.SelectedIndex = VelviRaDef.D_LINEWEDTH_INDEX_4;
                     break;
-                case 5:
-                    cmbLineWidth.SelectedIndex = 4;
+                case VelviRaDef.D_LINEWEDTH_VALUE_5:
+                    cmbLineWidth.SelectedIndex = VelviRaDef.D_LINEWEDTH_INDEX_5;
                     break;
                 default:
-                    cmbLineWidth.SelectedIndex = 0;
+                    cmbLineWidth.SelectedIndex = VelviRaDef.D_LINEWEDTH_INDEX_1;
                     break;
             }
 
@@ -3052,19 +3052,19 @@ namespace VelviRa
 
             switch (cmbLineStyle.SelectedIndex)
             {
-                case 0:
+                case VelviRaDef.D_LINESTYLE_INDEX_SOLID:
                     objLineData.m_dashLineStyle = DashStyle.Solid;
                     break;
-                case 1:
+                case VelviRaDef.D_LINESTYLE_INDEX_DASH:
                     objLineData.m_dashLineStyle = DashStyle.Dash;
                     break;
-                case 2:
+                case VelviRaDef.D_LINESTYLE_INDEX_DOT:
                     objLineData.m_dashLineStyle = DashStyle.Dot;
                     break;
-                case 3:
+                case VelviRaDef.D_LINESTYLE_INDEX_DASHDOT:
                     objLineData.m_dashLineStyle = DashStyle.DashDot;
                     break;
-                case 4:
+                case VelviRaDef.D_LINESTYLE_INDEX_DASHDOTDOT:
                     objLineData.m_dashLineStyle = DashStyle.DashDotDot;
                     break;
                 default:
@@ -3094,23 +3094,23 @@ namespace VelviRa
 
             switch (cmbLineWidth.SelectedIndex)
             {
-                case 0:
-                    objLineData.m_nLineWidth = 1;
+                case VelviRaDef.D_LINEWEDTH_INDEX_1:
+                    objLineData.m_nLineWidth = VelviRaDef.D_LINEWEDTH_VALUE_1;
                     break;
-                case 1:
-                    objLineData.m_nLineWidth = 2;
+                case VelviRaDef.D_LINEWEDTH_INDEX_2:
+                    objLineData.m_nLineWidth = VelviRaDef.D_LINEWEDTH_VALUE_2;
                     break;
-                case 2:
-                    objLineData.m_nLineWidth = 3;
+                case VelviRaDef.D_LINEWEDTH_INDEX_3:
+                    objLineData.m_nLineWidth = VelviRaDef.D_LINEWEDTH_VALUE_3;
                     break;
-                case 3:
-                    objLineData.m_nLineWidth = 4;
+                case VelviRaDef.D_LINEWEDTH_INDEX_4:
+                    objLineData.m_nLineWidth = VelviRaDef.D_LINEWEDTH_VALUE_4;
                     break;
-                case 4:
-                    objLineData.m_nLineWidth = 5;
+                case VelviRaDef.D_LINEWEDTH_INDEX_5:
+                    objLineData.m_nLineWidth = VelviRaDef.D_LINEWEDTH_VALUE_5;
                     break;
                 default:
-                    objLineData.m_nLineWidth = 1;
+                    objLineData.m_nLineWidth = VelviRaDef.D_LINEWEDTH_VALUE_1;
                     break;
             }
             objGraphSetting.m_aryLineData[nSelectIndex] = objLineData;

@@ -206,7 +206,7 @@ namespace VelviRa
             //#################################################//
 
             //####################################################//
-			ChangeEnableMenu(0);
+			ChangeEnableMenu(VelviRaDef.D_MENU_STATE_NOTOPEN);
 
             //ステータスの初期化 2005.08.01 追加
             SetStatusBarValue(DataType.NONE, 0, 0);
@@ -1348,11 +1348,11 @@ namespace VelviRa
                 // Menu state 4 is used when measurement data remain, and state 1 otherwise.
                 if (pImageData.GetDataCount(DataType.MEASURE) > 0)
                 {
-                    ChangeEnableMenu(4);
+                    ChangeEnableMenu(VelviRaDef.D_MENU_STATE_SAVEDATA);
                 }
                 else
                 {
-                    ChangeEnableMenu(1);
+                    ChangeEnableMenu(VelviRaDef.D_MENU_STATE_OPENED);
                 }
             }
 
@@ -2483,7 +2483,7 @@ namespace VelviRa
             switch (nStatus)
             {
                 //デバイスクローズ時
-                case 0:
+                case VelviRaDef.D_MENU_STATE_NOTOPEN:
                     MenuItemMeasDataFileRead.Enabled = false;
                     MenuItemTextDataSave.Enabled = false;
                     MenuItemAppEnd.Enabled = true;
@@ -2536,7 +2536,7 @@ namespace VelviRa
                     break;
 
                 //デバイスオープン時
-                case 1:
+                case VelviRaDef.D_MENU_STATE_OPENED:
 
                     //Hub003 change
                     MenuItemMeasDataFileRead.Enabled = true;
@@ -2611,7 +2611,7 @@ namespace VelviRa
                     break;
 
                 //計測中
-                case 3:
+                case VelviRaDef.D_MENU_STATE_MESURE:
                     // While measuring, new measurements, file load and save, exit, parameters and
                     // coefficients are disabled. Stop, calculation settings and graph options stay
                     // available.
@@ -2685,7 +2685,7 @@ namespace VelviRa
                     break;
 
                 //画像取得＋メモリあり時
-                case 4:
+                case VelviRaDef.D_MENU_STATE_SAVEDATA:
                     // This is like state 1, but saving is enabled because data exist.
                     MenuItemMeasDataFileRead.Enabled = true;
                     MenuItemTextDataSave.Enabled = true;
