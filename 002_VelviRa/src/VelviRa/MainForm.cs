@@ -225,16 +225,16 @@ namespace VelviRa
             // company, product and version. Settings are therefore kept per user and per product
             // version.
             strFile = System.Windows.Forms.Application.UserAppDataPath;
-            strFile += "\\VelviRa.ini";
+            strFile += "\\" + VelviRaDef.DEFMINIVELVIRA_FILENAME_INI;
 
             // Reads key SaveSetting in section UserSetting. "WaveLength" is used when the file or
             // the key is missing.
-            Utility.GetPrivateProfileString("UserSetting", "SaveSetting", "WaveLength",
+            Utility.GetPrivateProfileString(VelviRaDef.DEFMINIVELVIRA_SECTION_USERSETTING, VelviRaDef.DEF_SETTINGKEY_SAVESETTING, VelviRaDef.DEF_SETTINGVALUE_WAVELENGTH,
                 strTemp, 255, strFile);
 
             // Only "Pixel", in any letter case, selects pixel saving. Any other value means
             // wavelength.
-            if (string.Compare(strTemp.ToString(), "Pixel", true) == 0)
+            if (string.Compare(strTemp.ToString(), VelviRaDef.DEF_SETTINGVALUE_PIXEL, true) == 0)
             {
                 m_pCommonData.m_bSaveWaveLength = false;
             }
@@ -250,19 +250,19 @@ namespace VelviRa
             string str = "";
 
             strFile = System.Windows.Forms.Application.UserAppDataPath;
-            strFile += "\\VelviRa.ini";
+            strFile += "\\" + VelviRaDef.DEFMINIVELVIRA_FILENAME_INI;
 
             if (m_pCommonData.m_bSaveWaveLength)
             {
-                str = "WaveLength";
+                str = VelviRaDef.DEF_SETTINGVALUE_WAVELENGTH;
             }
             else
             {
-                str = "Pixel";
+                str = VelviRaDef.DEF_SETTINGVALUE_PIXEL;
             }
 
             // Writes one of the two values ReadIniFile recognises.
-            Utility.WritePrivateProfileString("UserSetting", "SaveSetting", str, strFile);
+            Utility.WritePrivateProfileString(VelviRaDef.DEFMINIVELVIRA_SECTION_USERSETTING, VelviRaDef.DEF_SETTINGKEY_SAVESETTING, str, strFile);
         }
         #endregion
 
@@ -527,7 +527,6 @@ namespace VelviRa
                 string strData = "";
 
                 int i = 0, nLengthA = 0, nLengthB = 0,nSubstrLength=0;
-                ushort usTemp = 0;
                 double dblTemp = 0.0;
 
                 if (System.IO.File.Exists(strFileName) == false)
@@ -605,10 +604,7 @@ namespace VelviRa
                     // The cast drops the fraction, so an average of 1234.5 is stored as 1234. A
                     // loaded spectrum is the saved per-pixel average truncated toward zero, not
                     // any single scan from the file.
-                    usTemp = (ushort)dblTemp;
-                    pusAryData[i] = usTemp;
-
-                    usTemp = 0;
+                    pusAryData[i] = (ushort)dblTemp;
                 }
             }
             catch (Exception)
@@ -930,18 +926,18 @@ namespace VelviRa
                 //ヘッダーデータ追加
                 if (bWave == true)
                 {
-                    strUnit = "Wavelength";
+                    strUnit = VelviRaDef.D_SAVE_WAVE;
                 }
                 else
                 {
-                    strUnit = "Pixel";
+                    strUnit = VelviRaDef.D_SAVE_PIXEL;
                 }
 
                 nGraphCount = objList.Count;
 
                 // Column titles are the x unit, the per-pixel average, then one column per scan
                 // numbered from 1. Example with three scans: "Wavelength,Average,1,2,3".
-                strHeadData = strUnit + ",Average";
+                strHeadData = strUnit + "," + VelviRaDef.D_SAVE_AVERAGE;
 
                 //# ADD 2005.08.15
                 strbuilder.Append(strHeadData);
