@@ -42,7 +42,7 @@ namespace VelviRa
         public void SetGraphSetting(GraphSetting pGraphSetting) { m_pGraphSetting = pGraphSetting; }
 
         public CalcSetting GetCalcSetting() { return m_pCalcSetting; }
-        public void SetCulcSetting(CalcSetting pCalcSetting) { m_pCalcSetting = pCalcSetting; }
+        public void SetCalcSetting(CalcSetting pCalcSetting) { m_pCalcSetting = pCalcSetting; }
 
         public double[] GetAppCalibCoeff() { return m_arydblAppCalibCoeff; }
         public void SetAppCalibCoeff(double[] arydblCoeff) { m_arydblAppCalibCoeff = arydblCoeff; }

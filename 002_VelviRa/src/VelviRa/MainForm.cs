@@ -869,8 +869,8 @@ namespace VelviRa
         public bool SaveMeasureData(String strFileName, DataManager objDataManager, DataType objDataType, bool bWave)
         {
 
-            string str1 = "";
-            string str2 = "";
+            string strScanData = "";
+            string strWavelength = "";
             string strTemp = "";
             string strAvg = "";
             string strHeadData = "";
@@ -967,10 +967,10 @@ namespace VelviRa
                     else
                     {
                         //小数点以下3桁固定で表示
-                        str2 = string.Format("{0:F3}", ((double)objListDouble[i]));
+                        strWavelength = string.Format("{0:F3}", ((double)objListDouble[i]));
                         //##############//
 
-                        strTemp = strTemp + str2 + ",";
+                        strTemp = strTemp + strWavelength + ",";
                     }
 
                     // 1ピクセル分のデータを保存する
@@ -982,11 +982,11 @@ namespace VelviRa
                         // fields: x value, average, then the scans.
                         if (j != nGraphCount - 1)
                         {
-                            str1 = str1 + pusAryData[i] + ",";
+                            strScanData = strScanData + pusAryData[i] + ",";
                         }
                         else
                         {
-                            str1 = str1 + pusAryData[i] + "\r\n";
+                            strScanData = strScanData + pusAryData[i] + "\r\n";
                         }
 
                         dblTemp = dblTemp + pusAryData[i];
@@ -1002,14 +1002,14 @@ namespace VelviRa
                     // menu state 4.
                     strAvg = dblBuf.ToString("F1");
                     //# ADD 2005.08.15
-                    strTemp = strTemp + strAvg + "," + str1;
+                    strTemp = strTemp + strAvg + "," + strScanData;
                     strbuilder.Append(strTemp);
                     //############//
 
                     strTemp = "";
                     // The row strings and the running sum are reset for each pixel. Keeping any of
                     // them would carry one row into the next.
-                    str1 = "";
+                    strScanData = "";
 
                     dblTemp = 0.0;
                     dblBuf = 0.0;
@@ -1534,7 +1534,7 @@ namespace VelviRa
             }
             //#######################################//
             //# ADD 2005.08.29  
-            pDataManager.SetCulcSetting(pCalcSetting);
+            pDataManager.SetCalcSetting(pCalcSetting);
             m_pChildForm.SetDataManager(ref pDataManager);
             //##############//
             //# ADD 2005.08.18
