@@ -1,6 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices.ComTypes;
 using System.Threading;
 using MELTAVO;
 using Microsoft.VisualBasic;
@@ -64,10 +62,10 @@ namespace SampleAPL.SampleAPL
             int iRepeat = 0;
             long lvStatus = 0L;
             string key;
-            int usTime = 0;
-            ushort uiSensorConnected = 0;
+            int iTime = 0;
+            ushort usSensorConnected = 0;
 
-            iAPIStatus = Convert.ToInt32(objHMSUSB2.HMS_getDeviceList(acSerialNumberList, ref uiSensorConnected));
+            iAPIStatus = Convert.ToInt32(objHMSUSB2.HMS_getDeviceList(acSerialNumberList, ref usSensorConnected));
             if (iAPIStatus != 0)
             {
                 Console.WriteLine("Error code 0x{0:x04}: Module Connection list failed.", iAPIStatus);
@@ -75,7 +73,7 @@ namespace SampleAPL.SampleAPL
                 return iAPIStatus;
             }
 
-            if (uiSensorConnected > 0)
+            if (usSensorConnected > 0)
             {
                 key = acSerialNumberList[0];
             }
@@ -109,9 +107,9 @@ namespace SampleAPL.SampleAPL
             {
                 // The time passes through ulong for the library call; Convert.ToInt32 throws
                 // OverflowException if the returned value exceeds int range.
-                ulong ulTime = Convert.ToUInt64(usTime);
+                ulong ulTime = Convert.ToUInt64(iTime);
                 lvStatus = objHMSUSB2.HMS_getIntegrationTime(key, ref ulTime);
-                usTime = Convert.ToInt32(ulTime);
+                iTime = Convert.ToInt32(ulTime);
                 iAPIStatus = Convert.ToInt32(lvStatus);
 
                 if (iAPIStatus != 0)
@@ -129,7 +127,7 @@ namespace SampleAPL.SampleAPL
                     // prints all of them, so each line holds 257 values.
                     ushort[] aryus_ImageData = new ushort[Module1.D_INTEGRATION_DATASIZE + 1];
 
-                    iAPIStatus = Convert.ToInt32(objHMSUSB2.HMS_getSensorData(key, Convert.ToUInt64(usTime), ref aryus_ImageData));
+                    iAPIStatus = Convert.ToInt32(objHMSUSB2.HMS_getSensorData(key, Convert.ToUInt64(iTime), ref aryus_ImageData));
 
                     if (iAPIStatus != 0)
                     {
@@ -171,22 +169,18 @@ namespace SampleAPL.SampleAPL
         public static bool DisplayData(ushort[] aryusImageData)
         {
             bool retValue = false;
-            int usValue;
+            int iValue;
             int iLoop = 0;
             string str = "";
 
-            usValue = 0;
+            iValue = 0;
 
-            int lvStatus = 0;
-            int aryus_ImageDataUBound = aryusImageData.Length - 1;
-
-            for (iLoop = lvStatus; iLoop <= aryus_ImageDataUBound; iLoop++)
+            for (iLoop = 0; iLoop < aryusImageData.Length; iLoop++)
             {
-                usValue = aryusImageData[iLoop];
+                iValue = aryusImageData[iLoop];
                 // Four uppercase hex digits, zero-padded; 300 prints as "012C ".
-                str = string.Format("{0:X04} ", usValue);
+                str = string.Format("{0:X04} ", iValue);
                 Console.Write(str);
-                str = "";
             }
 
             Console.WriteLine("");
