@@ -1304,7 +1304,7 @@ namespace MELTAVO
             bool bSentCheck;
             lRetVal = (Int64)eErrorNumber.ERROR_CN_FALSE;
             UInt32 uiRetryCount;
-            UInt64 ulSendSize = 0;
+            UInt64 ulReadSize = 0;
 
             char[] arychrSentData = null;
             char[] arychrRecvData = null;
@@ -1405,7 +1405,7 @@ namespace MELTAVO
 
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulReadSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -1597,7 +1597,7 @@ namespace MELTAVO
             bool bSentCheck;
             lRetVal = (Int64)eErrorNumber.ERROR_CN_FALSE;
             UInt32 uiRetryCount;
-            UInt64 ulSendSize = 0;
+            UInt64 ulReadSize = 0;
 
             char[] arychrSentData = null;
             char[] arychrRecvData = null;
@@ -1703,7 +1703,7 @@ namespace MELTAVO
 
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulReadSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -1869,7 +1869,7 @@ namespace MELTAVO
             bool bSentCheck;
             lRetVal = (Int64)eErrorNumber.ERROR_CN_FALSE;
             UInt32 uiRetryCount;
-            UInt64 ulSendSize = 0;
+            UInt64 ulReadSize = 0;
 
             char[] arychrSentData = null;
             char[] arychrIndex = null;
@@ -1961,7 +1961,7 @@ namespace MELTAVO
                 }
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulReadSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -2164,8 +2164,8 @@ namespace MELTAVO
             Array.Clear(arychrRecvData, 0, arychrRecvData.Length);
             Array.Clear(arychrTmp, 0, arychrTmp.Length);
 
-            pauLongData[0] = (UInt64)usAddress;
-            pauLongData[1] = (UInt64)usLength;
+            pauLongData[0] = usAddress;
+            pauLongData[1] = usLength;
             // AryLongToAryChar packs both values, and each 4-character half is then reversed on
             // its own so each field is in the device's order.
             arychrTmp = ChngType.AryLongToAryChar(pauLongData, pauLongData.Length);
@@ -2247,7 +2247,7 @@ namespace MELTAVO
             bool bSentCheck;
             lRetVal = (Int64)eErrorNumber.ERROR_CN_FALSE;
             UInt32 uiRetryCount;
-            UInt64 ulSendSize = 0;
+            UInt64 ulReadSize = 0;
 
             char[] arychrSentData = null;	// 送信データ
             char[] arychrRecvData = null;	// 受信データ
@@ -2313,8 +2313,8 @@ namespace MELTAVO
             Array.Clear(arychrSentData, 0, arychrSentData.Length);
             Array.Clear(arychrTmp, 0, arychrTmp.Length);
 
-            pauLongData[0] = (UInt64)usAddress;
-            pauLongData[1] = (UInt64)usLength;
+            pauLongData[0] = usAddress;
+            pauLongData[1] = usLength;
             arychrTmp = ChngType.AryLongToAryChar(pauLongData, pauLongData.Length);
             Array.Reverse(arychrTmp, 0, 4);
             Array.Reverse(arychrTmp, 4, 4);
@@ -2346,7 +2346,7 @@ namespace MELTAVO
                 }
                 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 4u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 4u, ref ulReadSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -2958,7 +2958,7 @@ namespace MELTAVO
             bool bSentCheck;
             lRetVal = (Int64)eErrorNumber.ERROR_CN_FALSE;
             UInt32 uiRetryCount;
-            UInt64 ulSendSize = 0;
+            UInt64 ulReadSize = 0;
 
             char[] arychrSentData = null;
             char[] arychrRecvData = null;
@@ -3003,7 +3003,7 @@ namespace MELTAVO
                 }
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulReadSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -3139,7 +3139,7 @@ namespace MELTAVO
             bool bSentCheck;
             lRetVal = (Int64)eErrorNumber.ERROR_CN_FALSE;
             UInt32 uiRetryCount;
-            UInt64 ulSendSize = 0;
+            UInt64 ulReadSize = 0;
 
             char[] arychrSentData = null;
             char[] arychrRecvData = null;
@@ -3208,7 +3208,7 @@ namespace MELTAVO
                 }
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulReadSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -3355,7 +3355,7 @@ namespace MELTAVO
             bool bSentCheck;
             lRetVal = (Int64)eErrorNumber.ERROR_CN_FALSE;
             UInt32 uiRetryCount;
-            UInt64 ulSendSize = 0;
+            UInt64 ulReadSize = 0;
 
             char[] arychrSentData = null;
             char[] arychrRecvData = null;
@@ -3435,7 +3435,7 @@ namespace MELTAVO
                 }
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulReadSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -3572,7 +3572,7 @@ namespace MELTAVO
             bool bSentCheck;
             lRetVal = (Int64)eErrorNumber.ERROR_CN_FALSE;
             UInt32 uiRetryCount;
-            UInt64 ulSendSize = 0;
+            UInt64 ulReadSize = 0;
 
             char[] arychrRecvData = null;
 
@@ -3608,7 +3608,7 @@ namespace MELTAVO
 
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulReadSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
@@ -3640,7 +3640,7 @@ namespace MELTAVO
             bool bSentCheck;
             lRetVal = (Int64)eErrorNumber.ERROR_CN_FALSE;
             UInt32 uiRetryCount;
-            UInt64 ulSendSize = 0;
+            UInt64 ulReadSize = 0;
 
             char[] arychrRecvData = null;
             
@@ -3684,7 +3684,7 @@ namespace MELTAVO
                     }
 
                     // RESPONSE受信
-                    lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
+                    lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulReadSize);
 
                     if (lRetVal != (Int64)eCommState.RECV_RETRY)
                     {
@@ -3834,7 +3834,7 @@ namespace MELTAVO
             bool bSentCheck;
             lRetVal = (Int64)eErrorNumber.ERROR_CN_FALSE;
             UInt32 uiRetryCount;
-            UInt64 ulSendSize = 0;
+            UInt64 ulReadSize = 0;
 
             char[] arychrSentData = null;
             char[] arychrRecvData = null;
@@ -3920,7 +3920,7 @@ namespace MELTAVO
 
 
                 // RESPONSE受信
-                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulSendSize);
+                lRetVal = m_aryCamDevice[nDeviceNo].RecvResponse(ref arychrRecvData, 0u, ref ulReadSize);
 
                 if (lRetVal != (Int64)eCommState.RECV_RETRY)
                 {
