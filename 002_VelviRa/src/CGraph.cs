@@ -458,9 +458,8 @@ class CGraph : Panel
             // and false is returned.
             Font = new Font(Font.FontFamily, Math.Max(nHeight, 1));
         }
-        catch (Exception ecp)
+        catch (Exception)
         {
-            ecp = null;
             return false;
         }
         Invalidate(false);
@@ -524,9 +523,8 @@ class CGraph : Panel
         {
             m_aryCursor.Add(pCur);
         }
-        catch (Exception ecp)
+        catch (Exception)
         {
-            ecp = null;
             return -1;
         }
 
@@ -622,9 +620,8 @@ class CGraph : Panel
             pData.m_nEndIndex = pData.m_pAryDataX.Count - 1;
             pData.m_nID = m_nNextID;
         }
-        catch (Exception ecp)
+        catch (Exception)
         {
-            ecp = null;
             return -1;
         }
 
@@ -632,9 +629,8 @@ class CGraph : Panel
         {
             m_aryGraph.Add(pData);
         }
-        catch (Exception ecp)
+        catch (Exception)
         {
-            ecp = null;
             return -1;
         }
 
@@ -1424,9 +1420,8 @@ class CGraph : Panel
             pen.Dispose();
             brush.Dispose();
         }
-        catch (Exception ecp)
+        catch (Exception)
         {
-            ecp = null;
         }
     }
     protected void DrawData(Graphics g)
