@@ -355,9 +355,8 @@ namespace MELTAVO
                     this.wSizeY = ChngType.AryCharToShort(conData);
 
                 }
-                catch (System.Exception e)
+                catch (System.Exception)
                 {
-                    e.ToString();
                 }
             }
 
