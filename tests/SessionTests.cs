@@ -8,6 +8,16 @@ namespace Tests
 {
     public class SessionTests : StandInTest
     {
+        private static string[] ListTwoDevices(HMSUSB2 hms)
+        {
+            Environment.SetEnvironmentVariable("MELTAVO_STANDIN_DEVICES", "2");
+            string[] arystrList = new string[9];
+            ushort usCount = 0;
+            Assert.Equal(0, hms.HMS_initialize());
+            Assert.Equal(0, hms.HMS_getDeviceList(arystrList, ref usCount));
+            return arystrList;
+        }
+
         [Fact]
         public void OpenCheckCloseAndUninitialize()
         {
@@ -52,12 +62,8 @@ namespace Tests
         [Fact]
         public void DeviceHeldByAnotherCallerLeavesTheRestFree()
         {
-            Environment.SetEnvironmentVariable("MELTAVO_STANDIN_DEVICES", "2");
             HMSUSB2 hmsOwner = new HMSUSB2();
-            string[] arystrList = new string[9];
-            ushort usCount = 0;
-            Assert.Equal(0, hmsOwner.HMS_initialize());
-            Assert.Equal(0, hmsOwner.HMS_getDeviceList(arystrList, ref usCount));
+            string[] arystrList = ListTwoDevices(hmsOwner);
             Assert.Equal(0, hmsOwner.HMS_openDevice(arystrList[0]));
 
             // another caller finds the first device taken and only the second one free
@@ -77,12 +83,8 @@ namespace Tests
         [Fact]
         public void FirmwareDownloadEndsWhenItsDeviceIsUnplugged()
         {
-            Environment.SetEnvironmentVariable("MELTAVO_STANDIN_DEVICES", "2");
             HMSUSB2 hms = new HMSUSB2();
-            string[] arystrList = new string[9];
-            ushort usCount = 0;
-            Assert.Equal(0, hms.HMS_initialize());
-            Assert.Equal(0, hms.HMS_getDeviceList(arystrList, ref usCount));
+            string[] arystrList = ListTwoDevices(hms);
             Assert.Equal(0, hms.HMS_openDevice(arystrList[1]));
             string strImage = m_strStateFile + ".img";
             File.WriteAllText(strImage, "S1130000285F245F2212226A000424290008237C2A\n");

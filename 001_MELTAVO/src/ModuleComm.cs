@@ -231,8 +231,6 @@ namespace MELTAVO
                     Array.Reverse(conData, 0, 4);
                     this.dwLen = (long)ChngType.AryCharToLong(conData);
 
-                    Array.Reverse(conData, 0, conData.Length);
-
                     Array.Copy(data, 8, this.byData, 0, this.byData.Length);
 
                 }
